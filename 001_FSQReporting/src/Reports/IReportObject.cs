@@ -1,0 +1,47 @@
+using System.Data;
+using System.Collections;
+using FSQLib;
+
+namespace FSQ_Reporting.Reports
+{
+    public interface IReportObject
+    {
+        /// <summary>
+        /// Drive and query must be supplied here before Process or ProcessSlow is called.
+        /// </summary>
+        void SetParameters(string sSDrive, string sSQLQuery);
+        void Process();
+        void ProcessSlow();
+        DataTable GetDataTableResult();
+        DataTable GetChartInfo();
+        void SetChartInfo(ArrayList o);
+        void SetDataTableResult(ArrayList o);
+
+        void Cancel();
+
+        ulong ProcessedRecords
+        {
+            get;
+        }
+
+        string ReportTitle
+        {
+            get; 
+        }
+
+        bool IsProcessing
+        {
+            get;
+        }
+
+        bool EnableCharting
+        {
+            get;
+        }
+
+        /// <summary>
+        /// The license key decides whether this report type may run.
+        /// </summary>
+        bool RequiresFullOrDemoLicense(string sLicenseKey);
+    }
+}

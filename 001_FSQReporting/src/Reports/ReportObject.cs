@@ -1,0 +1,174 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace FSQ_Reporting.Reports
+{
+    abstract public class ReportObject
+    {
+        protected ulong m_RecordsProcessed = 0;
+        protected string m_sDrive = null;
+        protected string m_sWHERESQLQuery = null;
+        protected DataTable m_dtTable = null;
+        protected DataTable m_dtChartTable = null;
+        protected bool m_bProcessing = false;
+        protected bool m_bSlow = false;
+
+        protected bool m_bShowEmptyBuckets = false;
+        protected bool m_bDataSizeAsIndicator = false;
+
+        //constructor
+        public ReportObject()
+        {
+            ConfigValues oConfigValues = new ConfigValues();
+            m_bShowEmptyBuckets = oConfigValues.GetBooleanValue(ConfigValues.ShowEmptyBuckets);
+            m_bDataSizeAsIndicator = oConfigValues.GetBooleanValue(ConfigValues.UseDataSizeAsIndicator);
+        }
+
+        public DataTable GetDataTableResult()
+        {
+            return m_dtTable;
+        }
+
+        /// <summary>
+        /// Rebuilds the result table from saved rows, using the column count a subclass gives it:
+        /// five columns take each row as is, four or three swap the second and third values.
+        /// </summary>
+        public void SetDataTableResult(System.Collections.ArrayList oArray)
+        {
+            this.CreateNewDataTable();
+
+            if (oArray != null)
+            {
+                foreach (object[] objArray in oArray)
+                {
+                    if (m_dtTable.Columns.Count == 5)
+                    {
+                        m_dtTable.Rows.Add(objArray);
+                    }
+                    else if (m_dtTable.Columns.Count == 4)
+                    {
+                        //move 'actual value' from 3rd position to 2nd position in the dt grid
+                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1], objArray[3] });
+                    }
+                    else
+                    {
+                        // With three columns only the first three values are used, so any extra
+                        // values in the saved row are dropped.
+                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1] });
+                    }
+                }  
+            }
+        }
+
+        protected virtual void CreateNewDataTable()
+        {
+            m_dtTable = new DataTable();
+        }
+
+
+
+
+        public virtual System.Data.DataTable GetChartInfo()
+        {
+            return m_dtChartTable;
+        }
+
+        public void SetChartInfo(System.Collections.ArrayList oArray)
+        {
+            this.CreateNewChartTable();
+
+            if (oArray != null)
+            {
+                string sObjectCount;
+
+                foreach (object[] objArray in oArray)
+                {
+                    // Saved object counts hold thousands separators, and removing them lets the
+                    // string convert into the UInt64 "Data Size" column.
+                    sObjectCount = (string)objArray[2];
+                    sObjectCount = sObjectCount.Replace(",", "");
+
+                    // The saved count goes into "Data Size" and the byte value into "File Count",
+                    // which is the reverse of InsertChartRow's column order.
+                    m_dtChartTable.Rows.Add(new object[] { objArray[0], sObjectCount, ReportContainer.HumanReadableStringToBytes((string)objArray[1]) });
+                }
+            }
+        }
+
+        public void SetParameters(string sDrive, string sWHERESQLQuery)
+        {
+            m_sDrive = sDrive;
+            m_sWHERESQLQuery = sWHERESQLQuery;
+        }
+
+        protected virtual void CreateNewChartTable()
+        {
+            m_dtChartTable = new DataTable();
+            m_dtChartTable.Columns.Add("Bucket Size", typeof(System.String));
+            m_dtChartTable.Columns.Add("Data Size", typeof(System.UInt64));
+            m_dtChartTable.Columns.Add("File Count", typeof(System.UInt64));
+        }
+
+        protected virtual void InsertChartRow(string sName, ulong lDataSize, ulong lObjectCount)
+        {
+            m_dtChartTable.Rows.Add(new object[] { sName, lDataSize, lObjectCount });
+        }
+
+
+
+        public bool IsProcessing
+        {
+            get { return m_bProcessing; }
+        }
+
+        public bool Slow
+        {
+            get { return m_bSlow; }
+            set { m_bSlow = value; }
+        }
+
+        public virtual bool EnableCharting
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// A bucket is always kept when empty buckets are shown; otherwise it is dropped when its
+        /// total size (or its file count, depending on the config flag) is zero.
+        /// </summary>
+        public virtual bool BucketCanBeAdded(ulong ulDataSize, ulong ulFileCount)
+        {
+            bool bResult = true;
+
+            if (!m_bShowEmptyBuckets)
+            {
+                if (m_bDataSizeAsIndicator)
+                {
+                    if (ulDataSize == 0)
+                    {
+                        bResult = false;
+                    }
+                }
+                else
+                {
+                    if (ulFileCount == 0)
+                    {
+                        bResult = false;
+                    }
+                }
+            }
+
+            return bResult;
+        }
+
+        public virtual bool RequiresFullOrDemoLicense(string sLicenseKey)
+        {
+            return false;
+        }
+    }
+}

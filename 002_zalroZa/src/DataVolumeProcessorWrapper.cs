@@ -1,0 +1,98 @@
+namespace zalroZa 
+{
+  using System;
+  using System.Runtime.InteropServices;
+  using FSQFramework;
+  using FSQFramework.BusinessIntelligence;
+
+  public unsafe partial class DataVolumeProcessorWrapper : IDisposable
+  {
+    /// <summary>
+    /// Null if native allocation failed; Cancel, Cancelled and RecordsProcessed then do nothing or
+    /// report false or zero.
+    /// </summary>
+    protected DataVolumeProcessor* m_oProcessor;
+
+    public DataVolumeProcessorWrapper()
+    {
+      // If cloning throws, the finally block deletes the 40-byte buffer before the exception
+      // leaves the constructor.
+      DataVolumeProcessor* pMemory = (DataVolumeProcessor*)Module1.AllocateMemory(40u);
+      bool bConstructed = false;
+      try
+      {
+        m_oProcessor = (pMemory != null) ? Module1.CloneDataVolume(pMemory) : null;
+        bConstructed = true;
+      }
+      finally
+      {
+        if (!bConstructed)
+          Module1.delete(pMemory);
+      }
+    }
+
+    public void Process([In]string sDriveLetter, [In]string sSQLQuery)
+    {
+        this.Process(sDriveLetter, sSQLQuery, false);
+    }
+
+    /// <summary>
+    /// Returns the three-argument overload's result, passing false as the last argument.
+    /// </summary>
+    public int ProcessSlow([In]String sDriveLetter, [In]String sSQLQuery)
+    {
+      return this.ProcessSlow(sDriveLetter, sSQLQuery, false);
+    }
+
+    public void Cancel()
+    {
+      if (m_oProcessor != null)
+      {
+        m_oProcessor->Cancelled = true;
+      }
+    }
+
+    public bool Cancelled 
+    {
+      get 
+      {
+        if (m_oProcessor != null)
+          return m_oProcessor->Cancelled;
+        else
+          return false;
+      }
+    }
+
+    public ulong RecordsProcessed 
+    {
+      get 
+      {
+        if (m_oProcessor != null)
+          return Module1.GetDataVolumeSize(m_oProcessor);
+        return (ulong)0;
+      }
+    }
+    
+    protected virtual void Dispose(bool bAnulate)
+    {
+      ReleaseProcessor();
+    }
+    
+    /// <summary>
+    /// Swallows any exception from release, so Dispose never throws.
+    /// </summary>
+    public void Dispose()
+    {
+
+      try
+      {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+      }
+      catch(Exception ee)
+      {
+        GC.SuppressFinalize(this);
+      }
+      }
+  }
+}

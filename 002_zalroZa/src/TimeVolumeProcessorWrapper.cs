@@ -1,0 +1,89 @@
+namespace zalroZa 
+{
+  using System;
+  using System.Runtime.InteropServices;
+  using FSQFramework;
+  using FSQFramework.BusinessIntelligence;
+
+  public unsafe partial class TimeVolumeProcessorWrapper : IDisposable
+  {
+    protected TimeVolumeProcessor* m_oProcessor;
+    protected e_BaseFileSystemFields m_eTimeType;
+    public TimeVolumeProcessorWrapper()
+    {
+      // A null allocation leaves m_oProcessor null; if cloning throws, the buffer is deleted in
+      // finally.
+      TimeVolumeProcessor* pMemory = (TimeVolumeProcessor*)Module1.AllocateMemory(40u);
+      bool bConstructed = false;
+      try
+      {
+        m_oProcessor = (pMemory != null) ? Module1.CloneTimeVolume(pMemory) : null;
+        bConstructed = true;
+      }
+      finally
+      {
+        if (!bConstructed)
+          Module1.delete(pMemory);
+      }
+      // Set after the native setup, so this default holds until TimeType is written.
+      m_eTimeType = e_BaseFileSystemFields.FS_LAST_MODIFIED;
+    }
+
+    public int TimeType 
+    {	
+      [param:In]
+    set
+    {
+      // Any int is cast unchecked, so values outside e_BaseFileSystemFields are stored as they
+      // are. The property is write-only.
+      m_eTimeType = (e_BaseFileSystemFields) value;
+    }
+    }
+
+  public void Cancel() 
+  {
+    if (m_oProcessor != null)
+    m_oProcessor->Cancelled = true;
+  }
+
+  public bool Cancelled 
+    {
+    get 
+    {
+      if (m_oProcessor != null)
+      return m_oProcessor->Cancelled;
+      else
+      return false;
+      }
+  }
+
+  public ulong RecordsProcessed 
+    {
+  get 
+      {
+  if (m_oProcessor != null)
+  return Module1.GetTimeVolumeSize(m_oProcessor);
+        return (ulong)0;
+      }
+  }
+    
+    protected virtual void Dispose(bool bAnulate)
+    {
+      ReleaseProcessor();
+    }
+    
+    public void Dispose()
+    {
+
+      try
+      {
+        Dispose(true);
+        GC.SuppressFinalize(this);
+      }
+      catch(Exception ee)
+      {
+        GC.SuppressFinalize(this);
+      }
+      }
+  }
+}
