@@ -6,7 +6,7 @@ using System.Data.OleDb;
 using System.Data.Common;
 using System.Collections;
 
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 using ZENRIVAN.Framework.Utils;
 
 namespace ZENRIVAN.Framework.DAL
@@ -707,9 +707,9 @@ namespace ZENRIVAN.Framework.DAL
 		{
 			switch ( AppConfig.DatabaseType )
 			{
-				case e_DbType.OLEDB:
+				case e_DbType.MSAccess:
 					return new OleDbConnection(strConnectionString);
-				case e_DbType.SQLServer:
+				case e_DbType.MSSql:
 					return new SqlConnection(strConnectionString);
 				default:
 					throw new ZENRIVAN.Framework.Base.Exceptions.DAL.UnsupportedDatabaseTypeException(AppConfig.DatabaseType.ToString());
@@ -720,9 +720,9 @@ namespace ZENRIVAN.Framework.DAL
 		{
 			switch ( AppConfig.DatabaseType )
 			{
-				case e_DbType.OLEDB:
+				case e_DbType.MSAccess:
 					return new OleDbDataAdapter();
-				case e_DbType.SQLServer:
+				case e_DbType.MSSql:
 					return new SqlDataAdapter();
 				default:
 					throw new ZENRIVAN.Framework.Base.Exceptions.DAL.UnsupportedDatabaseTypeException(AppConfig.DatabaseType.ToString());

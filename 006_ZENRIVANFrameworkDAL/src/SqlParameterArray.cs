@@ -29,7 +29,7 @@ namespace ZENRIVAN.Framework.DAL
 		public override int Add(object value) 
 		{			
 			// Check for Integrity of IDataParameter Object to System.Data.SqlClient.SqlParameter
-			if (AppConfig.DatabaseType == Enums.e_DbType.ADO_SQL) 
+			if (AppConfig.DatabaseType == Enums.e_DbType.MSSql) 
 			{
 				// Only SqlParameter itself is accepted when the provider is SQL; a null value
 				// passes the check and is stored. Adding the wrong provider's parameter throws
@@ -40,7 +40,7 @@ namespace ZENRIVAN.Framework.DAL
 					throw new InvalidOperationException();
 				}
 			}
-			else if (AppConfig.DatabaseType == Enums.e_DbType.ADO_OLEDB) 
+			else if (AppConfig.DatabaseType == Enums.e_DbType.MSAccess) 
 			{
 				// Same rule for OLE DB: only OleDbParameter or null may be added while OLE DB is
 				// the configured provider.
@@ -68,11 +68,11 @@ namespace ZENRIVAN.Framework.DAL
 		{
 			// The parameter type follows AppConfig.DatabaseType at call time, so it matches what
 			// Add will accept under the same setting.
-			if (AppConfig.DatabaseType == Enums.e_DbType.ADO_SQL) 
+			if (AppConfig.DatabaseType == Enums.e_DbType.MSSql) 
 			{
 				return new SqlParameter();
 			}
-			else if (AppConfig.DatabaseType == Enums.e_DbType.ADO_OLEDB) 
+			else if (AppConfig.DatabaseType == Enums.e_DbType.MSAccess) 
 			{
 				return new OleDbParameter();
 			}

@@ -1,5 +1,5 @@
 using System;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 using ZENRIVAN.Framework.Base.Exceptions.Licensing;
 
 namespace ZENRIVAN.Framework.Licensing

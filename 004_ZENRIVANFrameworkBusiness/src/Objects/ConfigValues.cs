@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 using ZENRIVAN.Framework.Utils;
 using ZENRIVAN.Framework.DAL;
 using ZENRIVAN.Framework.Business.DAL.Tables;

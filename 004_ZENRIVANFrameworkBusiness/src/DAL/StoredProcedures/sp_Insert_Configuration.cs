@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 using ZENRIVAN.Framework.Utils;
 using ZENRIVAN.Framework.DAL;
 
@@ -46,7 +46,7 @@ namespace ZENRIVAN.Framework.Business.DAL.StoredProcedures
 
          // The same dialect split as the update procedure: MSDE gets a transactional body that
          // returns @@ERROR, and SQL2000 gets a single statement.
-         if( AppConfig.DatabaseType == e_DbType.MSDE )
+         if( AppConfig.DatabaseType == e_DbType.MSSql )
          {
             u_SqlDDL+= "CREATE PROCEDURE [dbo].[sp_Insert_Configuration]\n";
             u_SqlDDL+= "      @config_name               nvarchar(255),\n";
@@ -73,7 +73,7 @@ namespace ZENRIVAN.Framework.Business.DAL.StoredProcedures
             u_SqlDDL+= "      return 0\n";
             u_SqlDDL+= "   END\n";
          }
-         else if( AppConfig.DatabaseType == e_DbType.SQL2000 )
+         else if( AppConfig.DatabaseType == e_DbType.MSSql )
          {
             // The config_value parameter is nvarchar(4000) in this dialect, so longer text cannot
             // be stored.

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 using ZENRIVAN.Framework.Utils;
 using ZENRIVAN.Framework.DAL;
 
@@ -46,7 +46,7 @@ namespace ZENRIVAN.Framework.Business.DAL.StoredProcedures
 
          // Each branch builds DDL in the matching dialect. MSDE wraps the update in a serializable
          // transaction and returns @@ERROR as the procedure result.
-         if( AppConfig.DatabaseType == e_DbType.MSDE )
+         if( AppConfig.DatabaseType == e_DbType.MSSql )
          {
            u_SqlDDL+= "CREATE PROCEDURE [dbo].[sp_Update_Configuration]\n";
            u_SqlDDL+= "      @config_name               nvarchar(255),\n";
@@ -75,7 +75,7 @@ namespace ZENRIVAN.Framework.Business.DAL.StoredProcedures
            u_SqlDDL+= "      return 0\n";
            u_SqlDDL+= "   END\n";
          }
-         else if( AppConfig.DatabaseType == e_DbType.SQL2000 )
+         else if( AppConfig.DatabaseType == e_DbType.MSSql )
          {
             // In the SQL2000 form the value limit is nvarchar(4000). MSDE takes ntext, so long
             // values behave differently between the two.

@@ -1,7 +1,7 @@
 using System;
 using ZENRIVAN.Framework.DAL;
 using ZENRIVAN.Framework.Utils;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 
 
 namespace ZENRIVAN.Framework.Business.DAL.Tables
