@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using zalroZaReports;
 using ZENRIVAN.Framework.Controls;
 using System.Windows.Forms;
 

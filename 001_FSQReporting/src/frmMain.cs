@@ -12,8 +12,6 @@ using ZENRIVAN.Framework.Controls.Frame;
 using ZENRIVAN.Framework.Controls.OutlookBar;
 using ZENRIVAN.Framework.Base;
 //Licensing
-using ZENRIVAN.Framework.Base.Constants;
-using ZENRIVAN.Framework.Base.QueryParser;
 using ZENRIVAN.Framework.Licensing;
 using ZENRIVAN.Framework.Utils;
 using FSQ_Reporting;
@@ -619,7 +617,7 @@ namespace FSQ_Reporting
             // menu entry for licensing is always present.
             if (KeyManagement.IsLicenseDemo(AppConfig.LicenseKey))
             {
-                l_oConfiguration.Items.Add("License Key", 10, typeof(ZENRIVAN.Framework.Controls.Licensing.LicenseRegister));
+                l_oConfiguration.Items.Add("License Key", 10, typeof(ZENRIVAN.Framework.Licensing.LicenseRegistration));
             }
 
             //Add OutlookBar control to the frame control
@@ -668,7 +666,7 @@ namespace FSQ_Reporting
 
         private void menuItem_Licensing_Click(object sender, System.EventArgs e)
         {
-            this.ChangeRightPane(typeof(ZENRIVAN.Framework.Controls.Licensing.LicenseRegister));
+            this.ChangeRightPane(typeof(ZENRIVAN.Framework.Licensing.LicenseRegistration));
         }
 
         private void menuItem_Exit_Click(object sender, System.EventArgs e)

@@ -1,6 +1,5 @@
 using System.Data;
 using System.Collections;
-using FSQLib;
 
 namespace FSQ_Reporting.Reports
 {

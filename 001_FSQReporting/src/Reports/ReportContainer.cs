@@ -12,7 +12,6 @@ using System.Text;
 using System.IO;
 
 using ZENRIVAN.Framework.Utils;
-using ZENRIVAN.Framework.FSQ;
 using ZENRIVAN.Framework.Licensing;
 using FSQ_Reporting.DAL.StoredProcedures;
 using FSQ_Reporting.DAL.Tables;

@@ -1,5 +1,5 @@
 using System;
-using dotnetCharting.WinForms;
+using dotnetCHARTING.WinForms;
 using zalroZa;
 
 namespace FSQ_Reporting.Reports

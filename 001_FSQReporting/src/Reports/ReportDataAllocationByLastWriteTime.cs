@@ -77,7 +77,7 @@ namespace FSQ_Reporting.Reports
                 }
 
                 m_RecordsProcessed = 0;
-                m_oVolume.TimeType = zalroZa.TimeVolumeObject.eTimeType.LastWriteTime;
+                m_oVolume.TimeType = (int)ZENRIVAN.Framework.Base.Enums.e_BaseFileSystemFields.LastWriteTime;
 
                 if (!m_bSlow)
                 {

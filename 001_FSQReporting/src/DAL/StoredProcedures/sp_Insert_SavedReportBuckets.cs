@@ -5,7 +5,7 @@ using ZENRIVAN.Framework.Business.DAL;
 using ZENRIVAN.Framework.Business.DAL.StoredProcedures;
 using ZENRIVAN.Framework.DAL;
 using ZENRIVAN.Framework.Utils;
-using ZENRIVAN.Framework.Base.Enums;
+using static ZENRIVAN.Framework.Base.Enums;
 
 namespace FSQ_Reporting.DAL.StoredProcedures
 {
@@ -29,7 +29,7 @@ namespace FSQ_Reporting.DAL.StoredProcedures
       {
          string strSQL = "";
 
-         if (AppConfig.DatabaseType == e_DbType.MSSQL)
+         if (AppConfig.DatabaseType == e_DbType.MSSql)
          {
          	strSQL += "CREATE PROCEDURE [dbo].[sp_Insert_SavedReportBuckets]\n";
          	strSQL += "      @report_id              int,\n";

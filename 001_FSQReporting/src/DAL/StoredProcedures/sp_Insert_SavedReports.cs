@@ -26,7 +26,7 @@ namespace FSQ_Reporting.DAL.StoredProcedures
 
          // The script depends on the configured database type, and any type other than MsSQL or
          // MySQL throws instead of returning an empty script.
-         if( AppConfig.DatabaseType == Enums.e_DbType.MsSQL )
+         if( AppConfig.DatabaseType == Enums.e_DbType.MSSql )
          {
 
             strReturnCode += "CREATE PROCEDURE [dbo].[sp_Insert_SavedReports]\n";
@@ -59,7 +59,7 @@ namespace FSQ_Reporting.DAL.StoredProcedures
             strReturnCode += "      return 0\n";
             strReturnCode += "   END\n";
          }
-         else if( AppConfig.DatabaseType == Enums.e_DbType.MySQL )
+         else if( AppConfig.DatabaseType == Enums.e_DbType.MySql )
          {
             // The date parameter is nvarchar(100) in this branch but nvarchar(50) in the MsSQL
             // one, so a longer date string is accepted only here.
@@ -92,28 +92,28 @@ namespace FSQ_Reporting.DAL.StoredProcedures
             // All four parameters are passed as strings, so the creation date reaches the database
             // as text and is never converted to a date type.
             oParam = SqlParameterArray.GetNewParamObject( );
-            oParam.ParameterName 	= "report_type";
+            oParam.ParameterName 	= "sType";
             oParam.DbType 		= DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value 		= sType;
             ((System.Collections.ArrayList)oParams).Add( oParam );
             
             oParam = SqlParameterArray.GetNewParamObject( );
-            oParam.ParameterName 	= "report_creationdate";
+            oParam.ParameterName 	= "oDate";
             oParam.DbType 		= DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value 		= sDate;
             ((System.Collections.ArrayList)oParams).Add( oParam );
                         
             oParam = SqlParameterArray.GetNewParamObject( );
-            oParam.ParameterName 	= "report_sourcevolume";
+            oParam.ParameterName 	= "sSource";
             oParam.DbType        = DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value         = sSource;
             ((System.Collections.ArrayList)oParams).Add( oParam );
 
             oParam = SqlParameterArray.GetNewParamObject( );
-            oParam.ParameterName        = "report_filesystemreader";
+            oParam.ParameterName        = "sReader";
             oParam.DbType               = DbType.String;
             oParam.Direction            = ParameterDirection.Input;
             oParam.Value                = sReader;
