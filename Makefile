@@ -6,6 +6,7 @@ TESTDLL = tests/FSQReporting.Tests/bin/Debug/net48/FSQReporting.Tests.dll
 .PHONY: build test
 
 build:
+	$(MAKE) -s -C stubs/win32
 	xbuild /nologo /verbosity:minimal FSQReporting.sln
 	dotnet build tests/FSQReporting.Tests -nologo -v q
 
