@@ -4,6 +4,7 @@ namespace zalroZa
   using System.Runtime.InteropServices;
   using FSQFramework;
   using FSQFramework.BusinessIntelligence;
+  using static ZENRIVAN.Framework.Base.Enums;
 
   public unsafe partial class TimeVolumeProcessorWrapper : IDisposable
   {
@@ -26,7 +27,7 @@ namespace zalroZa
           Module1.delete(pMemory);
       }
       // Set after the native setup, so this default holds until TimeType is written.
-      m_eTimeType = e_BaseFileSystemFields.FS_LAST_MODIFIED;
+      m_eTimeType = e_BaseFileSystemFields.LastWriteTime;
     }
 
     public int TimeType 
