@@ -63,12 +63,8 @@ namespace ZENRIVAN.Framework.Utils
             get { return GetSetting("ConnectionString"); }
         }
 
-        /// <summary>
-        /// Reads the setting afresh, so a value that AppConfigEditor has written is seen at once.
-        /// </summary>
         private static string GetSetting(string sName)
         {
-            ConfigurationManager.RefreshSection("appSettings");
             return ConfigurationManager.AppSettings[sName];
         }
     }
