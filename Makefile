@@ -10,5 +10,12 @@ build:
 	xbuild /nologo /verbosity:minimal FSQReporting.sln
 	dotnet build tests/FSQReporting.Tests -nologo -v q
 
+# The tests talk to the SQL Server stand-in on port SQLPORT (tests/FSQReporting.Tests/app.config),
+# with a fresh database file in a temp folder; it is stopped afterwards, keeping the tests' exit code.
+SQLPORT = 14331
+
 test: build
-	LD_LIBRARY_PATH=$(CURDIR)/bin xvfb-run -a mono $(NUNIT) $(TESTDLL) --noresult
+	@DB=$$(mktemp -d); mono bin/SqlServer.exe $(SQLPORT) $$DB/FSQReports.db > $$DB/sql.log 2>&1 & PID=$$!; \
+	for i in $$(seq 50); do grep -q listening $$DB/sql.log 2>/dev/null && break; sleep 0.2; done; \
+	LD_LIBRARY_PATH=$(CURDIR)/bin xvfb-run -a mono $(NUNIT) $(TESTDLL) --noresult; RC=$$?; \
+	kill $$PID; rm -rf $$DB; exit $$RC

@@ -1,0 +1,63 @@
+using System.Data.SqlClient;
+using NUnit.Framework;
+using ZENRIVAN.Framework.Base.Exceptions;
+using ZENRIVAN.Framework.Business.DAL.Tables;
+using ZENRIVAN.Framework.Business.Objects;
+using ZENRIVAN.Framework.DAL;
+
+namespace FSQReporting.Tests
+{
+	/// <summary>
+	/// The settings values in the database, through the SQL Server stand-in that `make test` starts.
+	/// </summary>
+	public class DatabaseTests
+	{
+		[Test]
+		public void FirstUseCreatesTheProceduresAndStoresProductInstalled()
+		{
+			NonQuery.Execute("DELETE FROM Configuration");
+
+			Assert.IsNull(new ConfigValues().GetValue("ProductInstalled"));
+
+			Assert.IsTrue(StoredProcedure.Exists("sp_Insert_Configuration"));
+			Assert.IsTrue(StoredProcedure.Exists("sp_Update_Configuration"));
+			Assert.IsTrue(new ConfigValues().GetBooleanValue("ProductInstalled"));
+		}
+
+		[Test]
+		public void SetValuesAreReadBackAndReplaced()
+		{
+			ConfigValues oValues = new ConfigValues();
+			oValues.GetValue("DbTest.Text");
+
+			oValues.SetValue("DbTest.Text", typeof(string), "first");
+			oValues.SetValue("DbTest.Flag", typeof(bool), true);
+			oValues.SetValue("DbTest.Count", typeof(int), 7);
+			oValues.SetValue("DbTest.Count", typeof(int), 42);
+
+			ConfigValues oRead = new ConfigValues();
+			Assert.AreEqual("first", oRead.GetStringValue("DbTest.Text"));
+			Assert.IsTrue(oRead.GetBooleanValue("DbTest.Flag"));
+			Assert.AreEqual(42, oRead.GetInt32Value("DbTest.Count"));
+		}
+
+		[Test]
+		public void NameNeverStoredGivesTheDefault()
+		{
+			Assert.IsNull(new ConfigValues().GetValue("DbTest.NeverStored"));
+		}
+
+		[Test]
+		public void FailingStatementsReachTheCallerAsBaseApplicationException()
+		{
+			BaseApplicationException oError = Assert.Throws<BaseApplicationException>(() => NonQuery.Execute("DELETE FROM NoSuchTable"));
+			Assert.IsInstanceOf<SqlException>(oError.InnerException);
+
+			using (Configuration oTable = new Configuration())
+			{
+				oTable.Criteria = "no_such_column = 1";
+				Assert.Throws<BaseApplicationException>(() => oTable.Query());
+			}
+		}
+	}
+}
