@@ -388,10 +388,6 @@ namespace FSQReports.Stubs
 						{
 							if (r.FieldCount > 0)
 							{
-								if (bResults)
-								{
-									Done(o, bDone, 0x11, 0);
-								}
 								bResults = true;
 								WriteResult(o, r, bDone);
 							}
@@ -416,7 +412,7 @@ namespace FSQReports.Stubs
 		}
 
 		/// <summary>
-		/// COLMETADATA and ROW tokens: int, datetime for DATETIME columns, float, else nvarchar(max);
+		/// COLMETADATA and ROW tokens: int, datetime for DATETIME columns, float, else nvarchar (max when long);
 		/// the DONE token that follows carries the row count.
 		/// </summary>
 		private static void WriteResult(BinaryWriter w, SqliteDataReader r, byte bDone)
