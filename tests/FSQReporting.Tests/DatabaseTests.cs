@@ -2,8 +2,8 @@ using System.Data.SqlClient;
 using NUnit.Framework;
 using ZENRIVAN.Framework.Base.Exceptions;
 using ZENRIVAN.Framework.Business.DAL.Tables;
-using ZENRIVAN.Framework.Business.Objects;
 using ZENRIVAN.Framework.DAL;
+using ConfigValues = FSQ_Reporting.ConfigValues;
 
 namespace FSQReporting.Tests
 {
@@ -21,6 +21,8 @@ namespace FSQReporting.Tests
 
 			Assert.IsTrue(StoredProcedure.Exists("sp_Insert_Configuration"));
 			Assert.IsTrue(StoredProcedure.Exists("sp_Update_Configuration"));
+			Assert.IsTrue(StoredProcedure.Exists("sp_Insert_SavedReports"));
+			Assert.IsTrue(StoredProcedure.Exists("sp_Insert_SavedReportBuckets"));
 			Assert.IsTrue(new ConfigValues().GetBooleanValue("ProductInstalled"));
 		}
 
@@ -42,8 +44,11 @@ namespace FSQReporting.Tests
 		}
 
 		[Test]
-		public void NameNeverStoredGivesTheDefault()
+		public void NameNotStoredGivesTheProgramsDefault()
 		{
+			NonQuery.Execute("DELETE FROM Configuration WHERE config_name = 'DefaultSourceVolume'");
+
+			Assert.AreEqual(@"C:\", new ConfigValues().GetStringValue(ConfigValues.DefaultSourceVolume));
 			Assert.IsNull(new ConfigValues().GetValue("DbTest.NeverStored"));
 		}
 
