@@ -89,6 +89,77 @@ namespace FSQReporting.Tests
 			Assert.IsTrue(oPane.Accepted);
 		}
 
+		/// <summary>
+		/// Drives C and D are folders of this run; every value changed is put back at the end.
+		/// </summary>
+		[Test]
+		public void SettingsShowStoredValuesAndApplyStoresTheChanges()
+		{
+			string sDir = Path.Combine(Path.GetTempPath(), "fsq-settings-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(Path.Combine(sDir, "c"));
+			Directory.CreateDirectory(Path.Combine(sDir, "d"));
+			string sOldVolumes = Environment.GetEnvironmentVariable("FSQ_VOLUMES");
+			Environment.SetEnvironmentVariable("FSQ_VOLUMES", "C=" + Path.Combine(sDir, "c") + ";D=" + Path.Combine(sDir, "d"));
+			string[] asBooleans = { ConfigValues.ShowEmptyBuckets, ConfigValues.UseDataSizeAsIndicator, ConfigValues.CheckUpgrades, ConfigValues.GroomReports };
+			ConfigValues oValues = new ConfigValues();
+			bool[] abOld = asBooleans.Select(s => oValues.GetBooleanValue(s)).ToArray();
+			string sOldReader = oValues.GetStringValue(ConfigValues.DefaultFileSystemReader), sOldVolume = oValues.GetStringValue(ConfigValues.DefaultSourceVolume);
+			int iOldGroom = oValues.GetInt32Value(ConfigValues.GroomReportsValue);
+			try
+			{
+				oValues.SetValue(ConfigValues.ShowEmptyBuckets, typeof(bool), true);
+				oValues.SetValue(ConfigValues.UseDataSizeAsIndicator, typeof(bool), false);
+				oValues.SetValue(ConfigValues.CheckUpgrades, typeof(bool), false);
+				oValues.SetValue(ConfigValues.GroomReports, typeof(bool), true);
+				oValues.SetValue(ConfigValues.DefaultFileSystemReader, typeof(string), ConfigValues.Win32FileSystemReader);
+				oValues.SetValue(ConfigValues.DefaultSourceVolume, typeof(string), @"D:\");
+				oValues.SetValue(ConfigValues.GroomReportsValue, typeof(int), 90);
+
+				frmConfiguration oPane = ShowPane<frmConfiguration>();
+				ComboBox ctlDriveLetters = Field<ComboBox>(oPane, "ctlDriveLetters");
+				Assert.AreEqual(new[] { @"C:\", @"D:\" }, ctlDriveLetters.Items.Cast<string>().ToArray());
+				Assert.AreEqual(@"D:\", ctlDriveLetters.Text);
+				Assert.IsTrue(Field<RadioButton>(oPane, "radTraditional").Checked);
+				Assert.IsTrue(Field<CheckBox>(oPane, "chkShowEmptyBuckets").Checked);
+				Assert.IsFalse(Field<RadioButton>(oPane, "radUseObjectCount").Enabled);
+				Assert.IsFalse(Field<CheckBox>(oPane, "chkCheckUpgrades").Checked);
+				Assert.IsTrue(Field<CheckBox>(oPane, "chkGroom").Checked);
+				Assert.IsTrue(Field<RadioButton>(oPane, "rad_3Months").Checked);
+				Assert.IsFalse(Field<Button>(oPane, "btApply").Enabled);
+
+				ctlDriveLetters.SelectedIndex = 0;
+				Field<RadioButton>(oPane, "radPatented").Checked = true;
+				Field<CheckBox>(oPane, "chkShowEmptyBuckets").Checked = false;
+				Assert.IsTrue(Field<RadioButton>(oPane, "radUseObjectCount").Checked);
+				Field<RadioButton>(oPane, "radUseDataSize").Checked = true;
+				Field<CheckBox>(oPane, "chkCheckUpgrades").Checked = true;
+				Field<RadioButton>(oPane, "rad_1Week").Checked = true;
+				Field<Button>(oPane, "btApply").PerformClick();
+
+				Assert.IsFalse(Field<Button>(oPane, "btApply").Enabled);
+				oPane = ShowPane<frmConfiguration>();
+				Assert.AreEqual(@"C:\", Field<ComboBox>(oPane, "ctlDriveLetters").Text);
+				Assert.IsTrue(Field<RadioButton>(oPane, "radPatented").Checked);
+				Assert.IsFalse(Field<CheckBox>(oPane, "chkShowEmptyBuckets").Checked);
+				Assert.IsTrue(Field<RadioButton>(oPane, "radUseDataSize").Checked);
+				Assert.IsTrue(Field<CheckBox>(oPane, "chkCheckUpgrades").Checked);
+				Assert.IsTrue(Field<CheckBox>(oPane, "chkGroom").Checked);
+				Assert.IsTrue(Field<RadioButton>(oPane, "rad_1Week").Checked);
+			}
+			finally
+			{
+				for (int i = 0; i < asBooleans.Length; i++)
+				{
+					oValues.SetValue(asBooleans[i], typeof(bool), abOld[i]);
+				}
+				oValues.SetValue(ConfigValues.DefaultFileSystemReader, typeof(string), sOldReader);
+				oValues.SetValue(ConfigValues.DefaultSourceVolume, typeof(string), sOldVolume);
+				oValues.SetValue(ConfigValues.GroomReportsValue, typeof(int), iOldGroom);
+				Environment.SetEnvironmentVariable("FSQ_VOLUMES", sOldVolumes);
+				Directory.Delete(sDir, true);
+			}
+		}
+
 		[Test]
 		public void ExceptionReportShowsTypeAndMessage()
 		{
