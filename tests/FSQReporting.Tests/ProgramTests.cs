@@ -160,6 +160,53 @@ namespace FSQReporting.Tests
 			}
 		}
 
+		/// <summary>
+		/// The About pane exists only behind a licence, so it runs in its own domain whose config holds
+		/// a key ValidateLicense rejects. The program starts there first (refused), which makes
+		/// FSQReporting.exe the domain's entry assembly, as Application.* read it in the program.
+		/// </summary>
+		[Test]
+		public void AboutShowsProductVersionAndCompany()
+		{
+			string sConfig = Path.GetTempFileName();
+			File.WriteAllText(sConfig, "<configuration><appSettings><add key=\"LicenseKey\" value=\"ACME0-00000-00005-00000-00000\" /><add key=\"CompanyName\" value=\"Acme\" /></appSettings></configuration>");
+			AppDomainSetup oSetup = new AppDomainSetup();
+			oSetup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+			oSetup.ConfigurationFile = sConfig;
+			AppDomain oDomain = AppDomain.CreateDomain("About", null, oSetup);
+			try
+			{
+				AboutInDomain oAbout = (AboutInDomain)oDomain.CreateInstanceAndUnwrap(typeof(AboutInDomain).Assembly.FullName, typeof(AboutInDomain).FullName);
+				CollectionAssert.Contains(oAbout.Start(typeof(frmMain).Assembly.Location), "Licensing Error: The product name does not match the license type.");
+				Assert.AreEqual(new[] { "FSQ Reports 1.0.0.0", "ZENRIVAN" }, oAbout.Show());
+			}
+			finally
+			{
+				AppDomain.Unload(oDomain);
+				File.Delete(sConfig);
+			}
+		}
+
+		public class AboutInDomain : MarshalByRefObject
+		{
+			public string[] Start(string sProgram)
+			{
+				using (Dialogs oDialogs = new Dialogs(DialogResult.OK))
+				{
+					AppDomain.CurrentDomain.ExecuteAssembly(sProgram);
+					return oDialogs.Seen.ToArray();
+				}
+			}
+
+			public string[] Show()
+			{
+				AppConfig.ProductName = Application.ProductName.Trim();
+				AppConfig.ProductVersion = Application.ProductVersion.Trim();
+				Control ctlAbout = new frmAbout().Controls[0];
+				return new[] { Field<Label>(ctlAbout, "lblTitle").Text, Field<Label>(ctlAbout, "lblCompanyName").Text };
+			}
+		}
+
 		[Test]
 		public void ExceptionReportShowsTypeAndMessage()
 		{
