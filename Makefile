@@ -3,7 +3,7 @@ NUGET ?= $(HOME)/.nuget/packages
 NUNIT = $(NUGET)/nunit.consolerunner/3.16.3/tools/nunit3-console.exe
 TESTDLL = tests/FSQReporting.Tests/bin/Debug/net48/FSQReporting.Tests.dll
 
-.PHONY: build test
+.PHONY: build test run
 
 build:
 	$(MAKE) -s -C stubs/win32
@@ -19,3 +19,7 @@ test: build
 	for i in $$(seq 50); do grep -q listening $$DB/sql.log 2>/dev/null && break; sleep 0.2; done; \
 	LD_LIBRARY_PATH=$(CURDIR)/bin xvfb-run -a mono $(NUNIT) $(TESTDLL) --noresult; RC=$$?; \
 	kill $$PID; rm -rf $$DB; exit $$RC
+
+# Starts the program (run.sh): make run VOLUME=/some/folder shows that folder as drive C:.
+run:
+	./run.sh $(VOLUME)
