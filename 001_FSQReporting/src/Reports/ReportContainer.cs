@@ -866,6 +866,8 @@ namespace FSQ_Reporting.Reports
 					runTool = new WaitCallback( TaskProcessSlow ); 
 				}
 
+				// Set here as well: a short run could start and end between two polls below.
+				m_bStarted = true;
 				ThreadPool.QueueUserWorkItem( runTool, m_oControl );
 
 				// wait for process to actually start
