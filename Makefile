@@ -17,7 +17,8 @@ SQLPORT = 14331
 test: build
 	@DB=$$(mktemp -d); mono bin/SqlServer.exe $(SQLPORT) $$DB/FSQReports.db > $$DB/sql.log 2>&1 & PID=$$!; \
 	for i in $$(seq 50); do grep -q listening $$DB/sql.log 2>/dev/null && break; sleep 0.2; done; \
-	LD_LIBRARY_PATH=$(CURDIR)/bin xvfb-run -a mono $(NUNIT) $(TESTDLL) --noresult; RC=$$?; \
+	LD_LIBRARY_PATH=$(CURDIR)/bin xvfb-run -a mono $(NUNIT) $(TESTDLL) --noresult > $$DB/tests.log 2>&1; RC=$$?; \
+	cat $$DB/tests.log; sed -n 's/.*Passed: \([0-9]*\), Failed: \([0-9]*\).*/\1 passed, \2 failed/p' $$DB/tests.log; \
 	kill $$PID; rm -rf $$DB; exit $$RC
 
 # Starts the program (run.sh): make run VOLUME=/some/folder shows that folder as drive C:.
