@@ -666,6 +666,9 @@ namespace FSQ_Reporting.Reports
                 else
                     sVal = (sVal.Replace("Bytes", ""));
 
+            // Each decimal digit, as in "1.5 KBytes", takes the place of one appended zero.
+            if (sVal.IndexOf(".") != -1)
+                sVal = sVal.Substring(0, sVal.Length - (sVal.IndexOf(" ") - sVal.IndexOf(".") - 1));
             sVal = sVal.Replace(" ", "").Replace(".", "").Replace(",", "");
             sVal = sVal.Trim();
 
@@ -803,7 +806,7 @@ namespace FSQ_Reporting.Reports
 
 		/// <summary>
 		/// Runs on a thread-pool thread. m_bStarted is static, so every ReportContainer shares it,
-		/// and it is the only signal the UI thread polls for start and finish.
+		/// and it is the only signal the UI thread polls for the end of the run.
 		/// </summary>
 		public static void TaskProcess(object o)
 		{
@@ -866,16 +869,11 @@ namespace FSQ_Reporting.Reports
 					runTool = new WaitCallback( TaskProcessSlow ); 
 				}
 
-				// Set here as well: a short run could start and end between two polls below.
+				// Set before the run starts rather than awaited: a short run could start and end
+				// between two polls, and the wait for its start never ended.
 				m_bStarted = true;
 				ThreadPool.QueueUserWorkItem( runTool, m_oControl );
 
-				// wait for process to actually start
-				while( !m_bStarted )
-				{
-					Application.DoEvents();
-					Thread.Sleep(50);
-				}
 				// now wait until no more to process
 
 				while( m_bStarted )
@@ -927,6 +925,14 @@ namespace FSQ_Reporting.Reports
                 if (oData == null || oData.Rows.Count == 0)
                     return;
 
+                // The grid makes the column styles of an empty table style only as the style is
+                // added (Mono: not on a later binding), so it is added again to get them.
+                if (dataGridTableStyle.GridColumnStyles.Count == 0)
+                {
+                    dataGrid.TableStyles.Remove(dataGridTableStyle);
+                    dataGrid.TableStyles.Add(dataGridTableStyle);
+                }
+
                 // Measures the header and every cell with a 500-pixel layout limit, then adds 20
                 // pixels. An empty or null table keeps the current width.
                 Graphics g = Graphics.FromHwnd(dataGrid.Handle);
@@ -944,7 +950,6 @@ namespace FSQ_Reporting.Reports
                 }
                 g.Dispose();
 
-                // Needs TableStyles[0] to hold a column style for this index.
                 dataGrid.TableStyles[0].GridColumnStyles[col].Width = (int)f + 20;
             }
         }
