@@ -33,7 +33,7 @@ namespace FSQ_Reporting.Reports
 
         /// <summary>
         /// Rebuilds the result table from saved rows, using the column count a subclass gives it:
-        /// five columns take each row as is, four or three swap the second and third values.
+        /// the second and third values swap back, as btSave_Click stores the size before the count.
         /// </summary>
         public void SetDataTableResult(System.Collections.ArrayList oArray)
         {
@@ -45,7 +45,7 @@ namespace FSQ_Reporting.Reports
                 {
                     if (m_dtTable.Columns.Count == 5)
                     {
-                        m_dtTable.Rows.Add(objArray);
+                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1], objArray[3], objArray[4] });
                     }
                     else if (m_dtTable.Columns.Count == 4)
                     {
@@ -86,13 +86,14 @@ namespace FSQ_Reporting.Reports
                 foreach (object[] objArray in oArray)
                 {
                     // Saved object counts hold thousands separators, and removing them lets the
-                    // string convert into the UInt64 "Data Size" column.
+                    // string convert into the UInt64 "File Count" column; a count of zero was
+                    // saved as an empty string.
                     sObjectCount = (string)objArray[2];
                     sObjectCount = sObjectCount.Replace(",", "");
+                    if (sObjectCount == "")
+                        sObjectCount = "0";
 
-                    // The saved count goes into "Data Size" and the byte value into "File Count",
-                    // which is the reverse of InsertChartRow's column order.
-                    m_dtChartTable.Rows.Add(new object[] { objArray[0], sObjectCount, ReportContainer.HumanReadableStringToBytes((string)objArray[1]) });
+                    m_dtChartTable.Rows.Add(new object[] { objArray[0], ReportContainer.HumanReadableStringToBytes((string)objArray[1]), sObjectCount });
                 }
             }
         }
