@@ -155,13 +155,11 @@ namespace FSQ_Reporting.Reports
                     // We also want to update the parent
                     // So we have two versions one for Aggregated and ones for just the current folder
                     // Lets deal with the Aggregated version
-                    if (sFolder.Length > 2)
+                    if (sFolder.Length > 1)
                     {
 
-                        // Get the Parent Folder
-                        int iChopParentIndex = sFolder.LastIndexOf("\\");
-                        // Folders directly under the root have their parent at index 0 and are
-                        // skipped, so the root row gets no aggregate.
+                        // Get the Parent Folder; for a folder directly under the root it is "\".
+                        int iChopParentIndex = Math.Max(sFolder.LastIndexOf("\\"), 1);
                         if ((iChopParentIndex != -1) && (iChopParentIndex > 0))
                         {
                             AggregateOnParents(ref dtTable, sFolder.Substring(0, iChopParentIndex), ulFolderDataSize);
@@ -206,9 +204,8 @@ namespace FSQ_Reporting.Reports
             if (dr != null)
             {
                 dr[4] = (ulong)dr.ItemArray[4] + ulAggregateValue;
-                // LastIndexOf with start index 1 only looks at the first two characters, so "\A\B"
-                // climbs straight to "\".
-                int iNextLevel = sFolder.LastIndexOf("\\", 1);
+                // The last backslash ends the parent's path: "\A\B" climbs to "\A", then to "\".
+                int iNextLevel = sFolder.LastIndexOf("\\");
                 if (iNextLevel != -1)
                 {
                     if ((sFolder != "\\") && (iNextLevel == 0))

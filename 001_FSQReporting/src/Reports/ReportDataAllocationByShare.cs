@@ -145,9 +145,8 @@ namespace FSQ_Reporting.Reports
                                 }
                             }
                             
-                            // Moves to the next record by adding the struct size to the pointer;
-                            // ToInt32 holds the address only in a 32-bit process.
-                            structPointer = new IntPtr(structPointer.ToInt32() + dataStructSize);
+                            // Moves to the next record by adding the struct size to the pointer.
+                            structPointer = new IntPtr(structPointer.ToInt64() + dataStructSize);
                         }
                         // The buffer was allocated by NetShareEnum and is released with the
                         // matching API call.
@@ -210,13 +209,11 @@ namespace FSQ_Reporting.Reports
                     // We also want to update the parent
                     // So we have two versions one for Aggregated and ones for just the current folder
                     // Lets deal with the Aggregated version
-                    if (sFolder.Length > 2)
+                    if (sFolder.Length > 1)
                     {
 
-                        // Get the Parent Folder
-                        int iChopParentIndex = sFolder.LastIndexOf("\\");
-                        // An index of 0 means the parent is the root; that case is skipped, so
-                        // nothing is aggregated into the root row.
+                        // Get the Parent Folder; for a folder directly under the root it is "\".
+                        int iChopParentIndex = Math.Max(sFolder.LastIndexOf("\\"), 1);
                         if ((iChopParentIndex != -1) && (iChopParentIndex > 0))
                         {
                             // The file count travels with the size, so each ancestor's Files
@@ -265,10 +262,8 @@ namespace FSQ_Reporting.Reports
             {
                 dr[1] = (int)dr.ItemArray[1] + iFileCount;
                 dr[4] = (ulong)dr.ItemArray[4] + ulAggregateValue;
-                // The search starts at index 1 going backward, so it only finds a backslash at
-                // index 0 or 1. For "\A\B" it gives 0, which is turned into 1 below and gives
-                // parent "\".
-                int iNextLevel = sFolder.LastIndexOf("\\", 1);
+                // The last backslash ends the parent's path: "\A\B" climbs to "\A", then to "\".
+                int iNextLevel = sFolder.LastIndexOf("\\");
                 if (iNextLevel != -1)
                 {
                     if ((sFolder != "\\") && (iNextLevel == 0))
@@ -276,8 +271,7 @@ namespace FSQ_Reporting.Reports
                         iNextLevel = 1;
                     }
 
-                    // For the root "\" the next level is "\" again; Find returns the root row, so
-                    // the recursion does not stop on its own there.
+                    // For the root "\" the next level is "", which Find does not hold, so the climb ends.
                     AggregateOnParents(ref dtTable, sFolder.Substring(0, iNextLevel), ulAggregateValue, iFileCount);
                 }
             }        
