@@ -87,6 +87,12 @@ namespace FSQ_Reporting.Reports
             {
                CreateNewDataTable();
                CreateNewChartTable();
+               // Each run counts the buckets from zero.
+               foreach (FileTypeBucket oBucket in m_ArrayForChart)
+               {
+                  oBucket.DataSize = 0;
+                  oBucket.ObjectCount = 0;
+               }
 
 					zalroZa.FileTypeBucketCollection oBuckets;
 
@@ -159,8 +165,6 @@ namespace FSQ_Reporting.Reports
       /// </summary>
       protected override void InsertChartRow( string sName, ulong lValue, ulong lObjectCount )
       {
-         // Bucket totals are never reset, so a second Process on the same object adds to the
-         // previous totals.
          foreach(FileTypeBucket oBucket in m_ArrayForChart)
          {
             if( oBucket.FileTypes.Contains( sName ) == true )
@@ -178,10 +182,9 @@ namespace FSQ_Reporting.Reports
 
       public override DataTable GetChartInfo()
       {
-         if (m_dtChartTable != null)
+         // Only an empty table is filled: a second call, or one after SetChartInfo, keeps its rows.
+         if (m_dtChartTable != null && m_dtChartTable.Rows.Count == 0)
          {
-            // Rows are added on each call without clearing, so calling this twice duplicates the
-            // chart rows.
             foreach( FileTypeBucket oBucket in m_ArrayForChart )
             {
                m_dtChartTable.Rows.Add( new object[] { oBucket.DisplayName, oBucket.DataSize, oBucket.ObjectCount });
