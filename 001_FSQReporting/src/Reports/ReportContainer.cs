@@ -1176,7 +1176,7 @@ namespace FSQ_Reporting.Reports
 					// These overwrite the counter text that UpdateCounters wrote just above.
 					lblTimeElapsed.Text = "Volume: " + report.report_sourcevolume;
 
-					EnableChartingButtons( true );
+					EnableChartingButtons( m_oControl.EnableCharting );
 					this.btExport.Enabled = true;
 				}
 				MessageBox.Show( "The report was successfully loaded", "Load Success!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1 );
