@@ -350,6 +350,18 @@ namespace FSQReporting.Tests
 			Assert.AreEqual("From Database", Field<Label>(oLoaded, "lblRecords").Text);
 		}
 
+		[Test]
+		public void LoadWithNothingSavedShowsAnEmptyList()
+		{
+			MakeFile("a.txt", 10);
+			ReportContainer oContainer = Open(typeof(ReportDataAllocationByChangeTime));
+			string[] arrRows = Process(oContainer, 1);
+			List<string> lSeen = new List<string>();
+			Assert.AreEqual(new int[0], Load(oContainer, false, lSeen));
+			Assert.AreEqual(new[] { "Load a Saved Report: " }, lSeen);
+			Assert.AreEqual(arrRows, Rows(oContainer));
+		}
+
 		private void Shell(string sCommand)
 		{
 			ProcessStartInfo oInfo = new ProcessStartInfo("/bin/sh", "-c \"" + sCommand + "\"") { UseShellExecute = false, WorkingDirectory = m_sVolume };

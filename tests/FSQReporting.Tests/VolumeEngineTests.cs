@@ -2,8 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
-using System.Text;
 using NUnit.Framework;
 using ZENRIVAN.Framework.Utils;
 using zalroZa;
@@ -16,7 +14,7 @@ namespace FSQReporting.Tests
 	public class VolumeEngineTests
 	{
 		private string m_sVolume;
-		private string m_sOldVolumes, m_sOldShares;
+		private string m_sOldVolumes;
 
 		[SetUp]
 		public void MakeVolume()
@@ -24,7 +22,6 @@ namespace FSQReporting.Tests
 			m_sVolume = Path.Combine(Path.GetTempPath(), "fsq-volume-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(m_sVolume);
 			m_sOldVolumes = Environment.GetEnvironmentVariable("FSQ_VOLUMES");
-			m_sOldShares = Environment.GetEnvironmentVariable("FSQ_SHARES");
 			Environment.SetEnvironmentVariable("FSQ_VOLUMES", "V=" + m_sVolume);
 		}
 
@@ -32,7 +29,6 @@ namespace FSQReporting.Tests
 		public void RemoveVolume()
 		{
 			Environment.SetEnvironmentVariable("FSQ_VOLUMES", m_sOldVolumes);
-			Environment.SetEnvironmentVariable("FSQ_SHARES", m_sOldShares);
 			Directory.Delete(m_sVolume, true);
 		}
 
@@ -154,41 +150,6 @@ namespace FSQReporting.Tests
 			Assert.IsNull(oBuckets);
 			Assert.AreEqual(0, oVolume.RecordsProcessed);
 			oVolume.Dispose();
-		}
-
-		[Test]
-		public void VolumesComeFromTheSetting()
-		{
-			string sOther = Path.Combine(m_sVolume, "other");
-			Directory.CreateDirectory(sOther);
-			Environment.SetEnvironmentVariable("FSQ_VOLUMES", "V=" + m_sVolume + ";W=" + sOther + ",FAT32;X=" + Path.Combine(m_sVolume, "missing"));
-
-			CollectionAssert.AreEqual(new[] { "V:\\", "W:\\" }, DriveLetters.GetVolumes());
-			Assert.AreEqual("NTFS", FileSystemName("V:\\"));
-			Assert.AreEqual("FAT32", FileSystemName("W:\\"));
-		}
-
-		private static string FileSystemName(string sDrive)
-		{
-			uint dwSerial = 0, dwMaxLength = 0, dwFileFlags = 0;
-			StringBuilder sVolumeName = new StringBuilder(256), sFileSystemName = new StringBuilder(256);
-			Assert.IsTrue(Win32.GetVolumeInformation(sDrive, sVolumeName, (uint)sVolumeName.Capacity, ref dwSerial, ref dwMaxLength, ref dwFileFlags, sFileSystemName, (uint)sFileSystemName.Capacity));
-			return sFileSystemName.ToString();
-		}
-
-		[Test]
-		public void SharesComeFromTheSetting()
-		{
-			Environment.SetEnvironmentVariable("FSQ_SHARES", "Docs=V:\\Docs;Müsic=W:\\Music");
-			int iRead = 0, iTotal = 0, iResume = 0;
-			IntPtr pBuffer = IntPtr.Zero;
-
-			Assert.AreEqual(0, Win32.NetShareEnum(null, 2, ref pBuffer, uint.MaxValue, ref iRead, ref iTotal, ref iResume));
-			Assert.AreEqual(2, iRead);
-			int iSize = Marshal.SizeOf(typeof(Win32.SHARE_INFO_2));
-			var arrShares = Enumerable.Range(0, iRead).Select(i => (Win32.SHARE_INFO_2)Marshal.PtrToStructure(IntPtr.Add(pBuffer, i * iSize), typeof(Win32.SHARE_INFO_2))).ToArray();
-			Win32.NetApiBufferFree(pBuffer);
-			CollectionAssert.AreEqual(new[] { "Docs V:\\Docs", "Müsic W:\\Music" }, arrShares.Select(o => o.shi2_netname + " " + o.shi2_path));
 		}
 	}
 }

@@ -69,7 +69,7 @@ namespace FSQ_Reporting.Reports
 			this.dtReports.Name = "dtReports";
 			this.dtReports.ReadOnly = true;
 			this.dtReports.Size = new System.Drawing.Size(416, 216);
-			this.dtReports.TabIndex = 0;
+			this.dtReports.TabIndex = 2;
 			// 
 			// btLoad
 			// 
@@ -78,7 +78,7 @@ namespace FSQ_Reporting.Reports
 			this.btLoad.Location = new System.Drawing.Point(216, 232);
 			this.btLoad.Name = "btLoad";
 			this.btLoad.Size = new System.Drawing.Size(96, 24);
-			this.btLoad.TabIndex = 1;
+			this.btLoad.TabIndex = 0;
 			this.btLoad.Text = "Load";
 			this.btLoad.Click += new System.EventHandler(this.btLoad_Click);
 			// 
@@ -90,7 +90,7 @@ namespace FSQ_Reporting.Reports
 			this.btCancel.Location = new System.Drawing.Point(328, 232);
 			this.btCancel.Name = "btCancel";
 			this.btCancel.Size = new System.Drawing.Size(96, 24);
-			this.btCancel.TabIndex = 2;
+			this.btCancel.TabIndex = 1;
 			this.btCancel.Text = "Cancel";
 			// 
 			// LoadReport
