@@ -425,7 +425,7 @@ namespace FSQ_Reporting
         /// <summary>
         /// The main entry point for the application.
         /// </summary>
-        [MTAThread]
+        [STAThread]
         static void Main() 
         {
             try

@@ -209,7 +209,7 @@ namespace FSQReporting.Tests
 			SetSetting(ConfigValues.ShowEmptyBuckets, typeof(bool), true);
 			string[] arrRows = Process(Open(typeof(ReportDataAllocationBySize)), 0);
 			Assert.AreEqual(11, arrRows.Length);
-			Assert.AreEqual("10 KBytes to 100 KBytes |  | 0 Bytes", arrRows[2]);
+			Assert.AreEqual("10 KBytes to 100 KBytes | 0 | 0 Bytes", arrRows[2]);
 		}
 
 		private static string[] Series(ReportContainer oContainer)
@@ -351,6 +351,45 @@ namespace FSQReporting.Tests
 		}
 
 		[Test]
+		public void TwoSavesInOneSecondKeepTheirOwnRowsAndDateInAGermanCulture()
+		{
+			MakeFile("a.txt", 10);
+			ReportContainer oFirst = Open(typeof(ReportDataAllocationBySize));
+			string[] arrFirst = Process(oFirst, 1);
+			MakeFile("b.txt", 5000);
+			ReportContainer oSecond = Open(typeof(ReportDataAllocationBySize));
+			string[] arrSecond = Process(oSecond, 1);
+			System.Globalization.CultureInfo oOldCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			try
+			{
+				using (Dialogs oDialogs = new Dialogs(DialogResult.OK))
+				{
+					while (DateTime.UtcNow.Millisecond > 100)
+						System.Threading.Thread.Sleep(5);
+					Click(oFirst, "btSave");
+					Click(oSecond, "btSave");
+					Assert.AreEqual(Enumerable.Repeat("Save Success!: The report was stored in the database", 2), oDialogs.Seen);
+				}
+				List<string> lSeen = new List<string>();
+				ReportContainer oLoaded = Open(typeof(ReportDataAllocationBySize));
+				Load(oLoaded, true, lSeen);
+				Assert.AreEqual(arrSecond, Rows(oLoaded));
+				StringAssert.StartsWith("Created on:" + DateTime.Now.ToShortDateString() + " ", Field<TextBox>(oLoaded, "txtLoaded").Text);
+				using (SavedReportBuckets oBuckets = new SavedReportBuckets())
+				{
+					oBuckets.Criteria = "report_id = " + SavedIds(typeof(ReportDataAllocationBySize)).OrderByDescending(i => i).ElementAt(1);
+					oBuckets.Query();
+					Assert.AreEqual(arrFirst.Length, oBuckets.RecordCount);
+				}
+			}
+			finally
+			{
+				System.Threading.Thread.CurrentThread.CurrentCulture = oOldCulture;
+			}
+		}
+
+		[Test]
 		public void LoadWithNothingSavedShowsAnEmptyList()
 		{
 			MakeFile("a.txt", 10);
@@ -370,7 +409,7 @@ namespace FSQReporting.Tests
 		}
 
 		[Test]
-		public void CancelDuringARunStopsIt()
+		public void ContinueDuringARunLeavesItAndCancelStopsIt()
 		{
 			// Files 1500 folders down: each change time takes a long lookup, so the run lasts until
 			// the second click lands. The shell makes and removes them quickly.
@@ -379,15 +418,26 @@ namespace FSQReporting.Tests
 			try
 			{
 				ReportContainer oContainer = Open(typeof(ReportDataAllocationByChangeTime));
+				// The first click is answered OK and must come back with the run still going; the
+				// second is answered Cancel.
+				bool bRunningAfterOk = false;
 				Timer oUser = new Timer { Interval = 1 };
-				oUser.Tick += delegate { oUser.Stop(); Click(oContainer, "btProcess"); };
-				using (Dialogs oDialogs = new Dialogs(DialogResult.Cancel))
+				oUser.Tick += delegate
+				{
+					oUser.Stop();
+					Click(oContainer, "btProcess");
+					bRunningAfterOk = oContainer.Report.IsProcessing && Field<bool>(oContainer, "m_bProcessing");
+					Click(oContainer, "btProcess");
+				};
+				int iAsked = 0;
+				using (Dialogs oDialogs = new Dialogs(f => ++iAsked == 1 ? DialogResult.OK : DialogResult.Cancel))
 				{
 					oUser.Start();
 					Click(oContainer, "btProcess");
 					oUser.Dispose();
-					Assert.AreEqual(new[] { "Process in progress: Would you like to continue the current process?" }, oDialogs.Seen);
+					Assert.AreEqual(Enumerable.Repeat("Process in progress: Would you like to continue the current process?", 2), oDialogs.Seen);
 				}
+				Assert.IsTrue(bRunningAfterOk);
 				Assert.Less(oContainer.Report.ProcessedRecords, 8000);
 				Assert.IsFalse(oContainer.Report.IsProcessing || Field<bool>(oContainer, "m_bProcessing"));
 				Assert.IsNull(Field<DataGrid>(oContainer, "dtInfo").DataSource);

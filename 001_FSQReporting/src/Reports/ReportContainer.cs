@@ -828,6 +828,7 @@ namespace FSQ_Reporting.Reports
 		private void btProcess_Click(object sender, System.EventArgs e)
 		{
 			bool bSuccess = false;
+			bool bContinue = false;
 			try
 			{
 				// The wait loops below pump messages with DoEvents, so a second click on this
@@ -845,6 +846,10 @@ namespace FSQ_Reporting.Reports
 							m_bProcessing = false;
 							return;
 						}
+						// OK lets the current run go on: the outer call ends it, so this one
+						// neither starts a run nor ends the current one.
+						bContinue = true;
+						return;
 					}
 				}
 
@@ -905,15 +910,17 @@ namespace FSQ_Reporting.Reports
 				GC.Collect(GC.MaxGeneration);
 				GC.WaitForPendingFinalizers();
 			}
-			catch
+			catch( System.Exception exProcess )
 			{
-				// Any exception from the report ends in the failure state; the finally block
-				// always restores the controls.
+				// Any exception from the report ends in the failure state, and is logged; the
+				// finally block always restores the controls.
 				bSuccess = false;
+				Logging.LogException( exProcess );
 			}
 			finally
 			{
-				EndProcessing( bSuccess );
+				if( !bContinue )
+					EndProcessing( bSuccess );
 			}
 		}
 
@@ -935,20 +942,21 @@ namespace FSQ_Reporting.Reports
 
                 // Measures the header and every cell with a 500-pixel layout limit, then adds 20
                 // pixels. An empty or null table keeps the current width.
-                Graphics g = Graphics.FromHwnd(dataGrid.Handle);
-                StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic);
-
-                // calculate max width using the column header caption
-                float f = g.MeasureString(oData.Columns[col].Caption, dataGrid.Font, 500, stringFormat).Width;
-                SizeF size;
-                for (int i = 0; i < oData.Rows.Count; i++)
+                float f;
+                using (Graphics g = Graphics.FromHwnd(dataGrid.Handle))
+                using (StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic))
                 {
-                    string s = dataGrid[i, col].ToString();
-                    size = g.MeasureString(s, dataGrid.Font, 500, stringFormat);
-                    if (size.Width > f)
-                        f = size.Width;
+                    // calculate max width using the column header caption
+                    f = g.MeasureString(oData.Columns[col].Caption, dataGrid.Font, 500, stringFormat).Width;
+                    SizeF size;
+                    for (int i = 0; i < oData.Rows.Count; i++)
+                    {
+                        string s = dataGrid[i, col].ToString();
+                        size = g.MeasureString(s, dataGrid.Font, 500, stringFormat);
+                        if (size.Width > f)
+                            f = size.Width;
+                    }
                 }
-                g.Dispose();
 
                 dataGrid.TableStyles[0].GridColumnStyles[col].Width = (int)f + 20;
             }
@@ -1202,7 +1210,8 @@ namespace FSQ_Reporting.Reports
 
 				string sSourceVolume = ctlDriveLetters.Text;
 				string sFileReader = ctlReaderType.Text;
-				bool bSuccess = sp_Insert_SavedReports.Execute( sReportType, dTime.ToString(), sSourceVolume, sFileReader );
+				// The sortable form ("s") reads the same in every culture and database language.
+				bool bSuccess = sp_Insert_SavedReports.Execute( sReportType, dTime.ToString( "s" ), sSourceVolume, sFileReader );
 				if( !bSuccess )
 				{
 					MessageBox.Show( "The most common cause of this error is another process\n" +
@@ -1212,12 +1221,14 @@ namespace FSQ_Reporting.Reports
 				}
 				// The insert does not hand back the new id, so the row is found again by the same
 				// creation-time string and report type. Both must be built from the same
-				// dTime.ToString() value to match.
+				// dTime.ToString( "s" ) value to match; of two saves in the same second the newest
+				// is this one.
 				using( SavedReports report = new SavedReports() )
 				{
 					report.Criteria = string.Format( "{0}= #{1}# AND {2}= '{3}'",
-						"report_creationdate", dTime.ToString(), 
+						"report_creationdate", dTime.ToString( "s" ), 
 						"report_type", sReportType );
+					report.OrderBy = "report_id DESC";
 					report.Query();
 					if( report.IsEoF() )
 					{ 

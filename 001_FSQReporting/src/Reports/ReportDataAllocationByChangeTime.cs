@@ -98,9 +98,9 @@ namespace FSQ_Reporting.Reports
                             // Add all those buckets from my returns that have no data and no file count
                             if (this.BucketCanBeAdded(oBucket.TotalDataSize, oBucket.FileCount))
                             {
-                                // Zero counts render as an empty string under "#,###"; large
-                                // counts get group separators.
-                                m_dtTable.Rows.Add(new Object[] { oBucket.BucketDates, string.Format("{0:#,###}", oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize) });
+                                // Zero counts render as "0" under "#,##0"; large counts get
+                                // group separators.
+                                m_dtTable.Rows.Add(new Object[] { oBucket.BucketDates, string.Format("{0:#,##0}", oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize) });
                                 InsertChartRow(oBucket.BucketDates, oBucket.TotalDataSize, oBucket.FileCount);
                                 // Pumps UI messages between rows so the form does not freeze.
                                 System.Windows.Forms.Application.DoEvents();

@@ -93,7 +93,7 @@ namespace FSQ_Reporting.Reports
 						{
 							if (BucketCanBeAdded(oBucket.TotalDataSize, oBucket.FileCount))
 							{
-								m_dtTable.Rows.Add(new object[] {oBucket.BucketDates, String.Format("{0:#,###}",oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize)});
+								m_dtTable.Rows.Add(new object[] {oBucket.BucketDates, String.Format("{0:#,##0}",oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize)});
 								InsertChartRow(oBucket.BucketDates, oBucket.TotalDataSize, oBucket.FileCount);
 								// Keeps the form responsive while many buckets are added on the UI
 								// thread.

@@ -233,7 +233,7 @@ namespace FSQ_Reporting.Reports
                   oBucket.DataSize = 0;
                   oBucket.ObjectCount = 0;
 
-                  foreach( XmlNode oNode in RowSet.ChildNodes )
+                  foreach( XmlNode oNode in RowSet.SelectNodes( "*" ) )
                   {
                      oBucket.FileTypes.Add( oNode.Attributes["name"].Value.ToLower() );
                   }

@@ -109,9 +109,9 @@ namespace FSQ_Reporting.Reports
                             if (this.BucketCanBeAdded(oBucket.TotalDataSize, oBucket.FileCount))
                             {
                                 // Column order matches CreateNewDataTable: bucket label, file
-                                // count, size. With "#,###", a count of 12345 prints as 12,345 and
-                                // zero prints empty.
-                                m_dtTable.Rows.Add(new Object[] { oBucket.BucketDates, string.Format("{0:#,###}", oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize) });
+                                // count, size. With "#,##0", a count of 12345 prints as 12,345 and
+                                // zero prints as 0.
+                                m_dtTable.Rows.Add(new Object[] { oBucket.BucketDates, string.Format("{0:#,##0}", oBucket.FileCount), ReportContainer.BytesToHumanReadableString(oBucket.TotalDataSize) });
                                 InsertChartRow(oBucket.BucketDates, oBucket.TotalDataSize, oBucket.FileCount);
                                 // Keeps the Windows Forms UI responsive while rows are added on
                                 // the UI thread.

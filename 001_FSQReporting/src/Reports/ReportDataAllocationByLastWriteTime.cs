@@ -106,7 +106,7 @@ namespace FSQ_Reporting.Reports
                             {
                                 m_dtTable.Rows.Add(new object[] { 
                                     oTimeBucket.BucketDates,
-                                    string.Format("{0:#,###}", oTimeBucket.FileCount),
+                                    string.Format("{0:#,##0}", oTimeBucket.FileCount),
                                     ReportContainer.BytesToHumanReadableString(oTimeBucket.TotalDataSize)
                                 });
                                 this.InsertChartRow(oTimeBucket.BucketDates, oTimeBucket.TotalDataSize, oTimeBucket.FileCount);

@@ -124,33 +124,39 @@ namespace FSQ_Reporting.Reports
 
                     if (rc == 0) // = success
                     {
-                        IntPtr structPointer = lpBuff;
-                        for (int i = 0; i < entriesRead; i++)
-                        {
-                            ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2 struct2;
-                            struct2 = (ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2) Marshal.PtrToStructure(structPointer, typeof(ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2));
-                            // Keeps shares whose path starts with the same drive letter as the
-                            // scanned drive, e.g. C:\Data against drive C.
-                            if ((struct2.shi2_path != "") && (struct2.shi2_path.Substring(0,1) == m_sDrive.Substring(0,1)))
-                            {
-                                // See if we can find the row with this value?
-                                DataRow dr = dtTable.Rows.Find(struct2.shi2_path.Substring(2));
-                                if (dr != null)
-                                {
-                                    // Column 1 is the file count summed over subfolders and column
-                                    // 4 the aggregated data size, so each share row covers its
-                                    // whole subtree.
-                                    m_dtTable.Rows.Add(new Object[]{struct2.shi2_netname, Convert.ToInt64(dr[1]), ReportContainer.BytesToHumanReadableString((ulong)dr[4]), struct2.shi2_path});
-                                    InsertChartRow(struct2.shi2_netname, (ulong)dr[4], Convert.ToUInt64(dr[1]));
-                                }
-                            }
-                            
-                            // Moves to the next record by adding the struct size to the pointer.
-                            structPointer = new IntPtr(structPointer.ToInt64() + dataStructSize);
-                        }
                         // The buffer was allocated by NetShareEnum and is released with the
-                        // matching API call.
-                        Win32.NetApiBufferFree(lpBuff);
+                        // matching API call, also when a row fails.
+                        try
+                        {
+                            IntPtr structPointer = lpBuff;
+                            for (int i = 0; i < entriesRead; i++)
+                            {
+                                ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2 struct2;
+                                struct2 = (ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2) Marshal.PtrToStructure(structPointer, typeof(ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2));
+                                // Keeps shares whose path starts with the same drive letter as the
+                                // scanned drive, e.g. C:\Data against drive C.
+                                if ((struct2.shi2_path != "") && (struct2.shi2_path.Substring(0,1) == m_sDrive.Substring(0,1)))
+                                {
+                                    // See if we can find the row with this value?
+                                    DataRow dr = dtTable.Rows.Find(struct2.shi2_path.Substring(2));
+                                    if (dr != null)
+                                    {
+                                        // Column 1 is the file count summed over subfolders and
+                                        // column 4 the aggregated data size, so each share row
+                                        // covers its whole subtree.
+                                        m_dtTable.Rows.Add(new Object[]{struct2.shi2_netname, Convert.ToInt64(dr[1]), ReportContainer.BytesToHumanReadableString((ulong)dr[4]), struct2.shi2_path});
+                                        InsertChartRow(struct2.shi2_netname, (ulong)dr[4], Convert.ToUInt64(dr[1]));
+                                    }
+                                }
+                            
+                                // Moves to the next record by adding the struct size to the pointer.
+                                structPointer = new IntPtr(structPointer.ToInt64() + dataStructSize);
+                            }
+                        }
+                        finally
+                        {
+                            Win32.NetApiBufferFree(lpBuff);
+                        }
 
                     }
                 }

@@ -101,7 +101,7 @@ namespace FSQ_Reporting.Reports
                                 sBuckets = ReportContainer.BytesToHumanReadableString(ulLastBucketSize) + " to " + ReportContainer.BytesToHumanReadableString(oDataBucket.BucketSize);
                                 m_dtTable.Rows.Add(new object[] { 
                                     sBuckets,
-                                    string.Format("{0:#,###}", oDataBucket.FileCount),
+                                    string.Format("{0:#,##0}", oDataBucket.FileCount),
                                     ReportContainer.BytesToHumanReadableString(oDataBucket.TotalDataSize) 
                                 });
                                 this.InsertChartRow(sBuckets, oDataBucket.TotalDataSize, oDataBucket.FileCount);

@@ -86,8 +86,8 @@ namespace FSQ_Reporting.Reports
                 foreach (object[] objArray in oArray)
                 {
                     // Saved object counts hold thousands separators, and removing them lets the
-                    // string convert into the UInt64 "File Count" column; a count of zero was
-                    // saved as an empty string.
+                    // string convert into the UInt64 "File Count" column; a count of zero saved
+                    // by an earlier version is an empty string.
                     sObjectCount = (string)objArray[2];
                     sObjectCount = sObjectCount.Replace(",", "");
                     if (sObjectCount == "")
