@@ -18,7 +18,7 @@ namespace zalroZa
       }
       set 
       {
-        List.Add(value);
+        List[index] = value;
       }
     }
   

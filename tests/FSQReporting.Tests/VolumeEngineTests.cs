@@ -60,6 +60,11 @@ namespace FSQReporting.Tests
 			Assert.AreEqual(new ulong[] { 510, 5000, 20000, 0 }, arrBuckets.Take(4).Select(o => o.TotalDataSize).ToArray());
 			CollectionAssert.AreEquivalent(new[] { "V:\\a.txt", "V:\\b.txt" }, arrBuckets[0].FileNames);
 			CollectionAssert.AreEqual(new[] { "V:\\Dir\\Sub\\d.bin" }, arrBuckets[2].FileNames);
+
+			// The indexer replaces the bucket at its index.
+			oBuckets[0] = arrBuckets[2];
+			Assert.AreEqual(arrBuckets.Length, oBuckets.Count);
+			Assert.AreSame(arrBuckets[2], oBuckets[0]);
 			oVolume.Dispose();
 		}
 
@@ -77,6 +82,10 @@ namespace FSQReporting.Tests
 
 			CollectionAssert.AreEquivalent(new[] { "txt 2 30", "gz 1 30", " 1 40" },
 				oBuckets.Cast<FileTypeBucketObject>().Select(o => o.FileType + " " + o.FileCount + " " + o.TotalDataSize));
+			object oLast = oBuckets[2];
+			oBuckets[0] = oLast;
+			Assert.AreEqual(3, oBuckets.Count);
+			Assert.AreSame(oLast, oBuckets[0]);
 			oVolume.Dispose();
 		}
 
