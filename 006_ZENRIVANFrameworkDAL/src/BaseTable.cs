@@ -417,6 +417,11 @@ namespace ZENRIVAN.Framework.DAL
 			{
 				throw new ZENRIVAN.Framework.Base.Exceptions.DAL.DatabaseReadValuesFromBOFRecordException();
 			}
+
+			if (m_oCurrentRow.ItemArray[m_oCurrentRow.Table.Columns[strColumnName].Ordinal] == DBNull.Value)
+			{
+				return DateTime.MinValue;
+			}
 			return (DateTime)m_oCurrentRow.ItemArray[m_oCurrentRow.Table.Columns[strColumnName].Ordinal];
 		}
 		
@@ -433,6 +438,11 @@ namespace ZENRIVAN.Framework.DAL
 			if (m_oCurrentRow == null)
 			{
 				throw new ZENRIVAN.Framework.Base.Exceptions.DAL.DatabaseReadValuesFromBOFRecordException();
+			}
+
+			if (m_oCurrentRow.ItemArray[m_oCurrentRow.Table.Columns[strColumnName].Ordinal] == DBNull.Value)
+			{
+				return false;
 			}
 
 			return (bool)m_oCurrentRow.ItemArray[m_oCurrentRow.Table.Columns[strColumnName].Ordinal];
@@ -465,6 +475,10 @@ namespace ZENRIVAN.Framework.DAL
 				else if ( oType.Equals(typeof(decimal)) == true )
 				{
 					SetDecimal(strColumnName, Convert.ToDecimal(oValue));
+				}
+				else if ( oType.Equals(typeof(bool)) == true )
+				{
+					SetBit(strColumnName, Convert.ToBoolean(oValue));
 				}
 				else
 				{
@@ -571,9 +585,12 @@ namespace ZENRIVAN.Framework.DAL
 				{
 					m_strCriteria = "";
 				}
+				// Each condition keeps its own parentheses, so an OR in one does not take over
+				// the AND between them.
 				if (m_strCriteria.Length > 0)
 				{
-					m_strCriteria = m_strCriteria + " AND " ;
+					m_strCriteria = "(" + m_strCriteria + ") AND " ;
+					value = "(" + value + ")";
 				}
 				m_strCriteria = m_strCriteria + value;
 			}

@@ -1,3 +1,4 @@
+using System;
 using System.Data.SqlClient;
 using NUnit.Framework;
 using ZENRIVAN.Framework.Base.Exceptions;
@@ -41,6 +42,17 @@ namespace FSQReporting.Tests
 			Assert.AreEqual("first", oRead.GetStringValue("DbTest.Text"));
 			Assert.IsTrue(oRead.GetBooleanValue("DbTest.Flag"));
 			Assert.AreEqual(42, oRead.GetInt32Value("DbTest.Count"));
+		}
+
+		[Test]
+		public void NullDateAndBitReadAsTheirDefaults()
+		{
+			using (Configuration oTable = new Configuration())
+			{
+				oTable.QuerySQL("SELECT NULL AS d, NULL AS b");
+				Assert.AreEqual(DateTime.MinValue, oTable.GetDateTime("d"));
+				Assert.IsFalse(oTable.GetBit("b"));
+			}
 		}
 
 		[Test]
