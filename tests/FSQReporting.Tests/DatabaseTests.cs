@@ -2,6 +2,7 @@ using System;
 using System.Data.SqlClient;
 using NUnit.Framework;
 using ZENRIVAN.Framework.Base.Exceptions;
+using ZENRIVAN.Framework.Business.DAL.StoredProcedures;
 using ZENRIVAN.Framework.Business.DAL.Tables;
 using ZENRIVAN.Framework.DAL;
 using ConfigValues = FSQ_Reporting.ConfigValues;
@@ -42,6 +43,23 @@ namespace FSQReporting.Tests
 			Assert.AreEqual("first", oRead.GetStringValue("DbTest.Text"));
 			Assert.IsTrue(oRead.GetBooleanValue("DbTest.Flag"));
 			Assert.AreEqual(42, oRead.GetInt32Value("DbTest.Count"));
+		}
+
+		[Test]
+		public void SetValueOfANameStoredTwiceKeepsTheNewValue()
+		{
+			new ConfigValues().GetValue("DbTest.Twice");
+			sp_Insert_Configuration.Execute("DbTest.Twice", typeof(string).ToString(), "old");
+			sp_Insert_Configuration.Execute("DbTest.Twice", typeof(string).ToString(), "old");
+			try
+			{
+				new ConfigValues().SetValue("DbTest.Twice", typeof(string), "new");
+				Assert.AreEqual("new", new ConfigValues().GetStringValue("DbTest.Twice"));
+			}
+			finally
+			{
+				NonQuery.Execute("DELETE FROM Configuration WHERE config_name = 'DbTest.Twice'");
+			}
 		}
 
 		[Test]

@@ -153,10 +153,9 @@ namespace ZENRIVAN.Framework.Business.Objects
                                                                       ZENRIVAN.Framework.Business.DAL.Tables.Configuration.TableName,  
                                                                       ZENRIVAN.Framework.Business.DAL.Tables.Configuration.ms_fld_Name,
                                                                       strSafeName ) );
-                     // The insert runs only when exactly one row was removed. With 0 or several
-                     // rows removed it calls the update procedure, which after the delete matches
-                     // nothing.
-                     if( nAffected == 1 )
+                     // The insert runs when one or several rows were removed. With none removed
+                     // it calls the update procedure, which after the delete matches nothing.
+                     if( nAffected >= 1 )
                      {
                         sp_Insert_Configuration.Execute( strValueName, eType.ToString(), strValue );
                      }
@@ -209,7 +208,7 @@ namespace ZENRIVAN.Framework.Business.Objects
                      if( tblCfg.SystemType.Equals( typeof( int ).ToString() ) )
                      {
                         // Hashtable.Add throws ArgumentException on a duplicate name. The
-                        // exception reaches the catch below and leaves the cache partly filled.
+                        // exception reaches the catch below, which empties the cache again.
                         m_Values.Add( tblCfg.ConfigName, Convert.ToInt32( tblCfg.ConfigValue ) );
                      }
                      else if( tblCfg.SystemType.Equals( typeof( string ).ToString() ) )
@@ -250,6 +249,8 @@ namespace ZENRIVAN.Framework.Business.Objects
          }
          catch ( Exception exc )
          {
+            // A partly filled cache would never be reloaded, so it is emptied for the next call.
+            m_Values.Clear();
             Logging.LogException ( "SID_ErrorCollectingConfigValues", exc, null, true );
             // A load failure is logged and rethrown, so the true return is the only result callers
             // ever receive.
