@@ -15,19 +15,19 @@ namespace zalroZa
 
     public DataVolumeProcessorWrapper()
     {
-      // If cloning throws, the finally block deletes the 40-byte buffer before the exception
+      // If construction throws, the finally block deletes the 40-byte buffer before the exception
       // leaves the constructor.
-      DataVolumeProcessor* pMemory = (DataVolumeProcessor*)Module1.AllocateMemory(40u);
+      DataVolumeProcessor* pMemory = (DataVolumeProcessor*)VolumeEngine.AllocateMemory(40u);
       bool bConstructed = false;
       try
       {
-        m_oProcessor = (pMemory != null) ? Module1.CloneDataVolume(pMemory) : null;
+        m_oProcessor = (pMemory != null) ? VolumeEngine.ConstructDataVolume(pMemory) : null;
         bConstructed = true;
       }
       finally
       {
         if (!bConstructed)
-          Module1.delete(pMemory);
+          VolumeEngine.FreeMemory(pMemory);
       }
     }
 
@@ -68,12 +68,12 @@ namespace zalroZa
       get 
       {
         if (m_oProcessor != null)
-          return Module1.GetDataVolumeSize(m_oProcessor);
-        return (ulong)0;
+          return VolumeEngine.GetDataVolumeRecords(m_oProcessor);
+        return 0;
       }
     }
     
-    protected virtual void Dispose(bool bAnulate)
+    protected virtual void Dispose(bool bDisposing)
     {
       ReleaseProcessor();
     }

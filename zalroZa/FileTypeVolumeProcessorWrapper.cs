@@ -9,19 +9,19 @@ using System;
     protected FileTypeVolumeProcessor* m_oProcessor;
     public FileTypeVolumeProcessorWrapper()
     {
-      // Takes 48 bytes where the other wrappers take 40; if cloning throws, finally deletes the
+      // Takes 48 bytes where the other wrappers take 40; if construction throws, finally deletes the
       // buffer.
-      FileTypeVolumeProcessor* pMemory = (FileTypeVolumeProcessor*)Module1.AllocateMemory(48u);
+      FileTypeVolumeProcessor* pMemory = (FileTypeVolumeProcessor*)VolumeEngine.AllocateMemory(48u);
       bool bConstructed = false;
       try
       {
-        m_oProcessor = (pMemory != null) ? Module1.CloneFileTypeVolume(pMemory) : null;
+        m_oProcessor = (pMemory != null) ? VolumeEngine.ConstructFileTypeVolume(pMemory) : null;
         bConstructed = true;
       }
       finally
       {
         if (!bConstructed)
-          Module1.delete(pMemory);
+          VolumeEngine.FreeMemory(pMemory);
       }
     }
 
@@ -48,12 +48,12 @@ using System;
   get 
       {
   if (m_oProcessor != null)
-  return Module1.GetFileTypeVolumeSize(m_oProcessor);
-        return (ulong)0;
+  return VolumeEngine.GetFileTypeVolumeRecords(m_oProcessor);
+        return 0;
       }
   }
     
-    protected virtual void Dispose(bool bAnulate)
+    protected virtual void Dispose(bool bDisposing)
     {
       ReleaseProcessor();
     }

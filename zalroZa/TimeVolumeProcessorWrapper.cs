@@ -12,19 +12,19 @@ namespace zalroZa
     protected e_BaseFileSystemFields m_eTimeType;
     public TimeVolumeProcessorWrapper()
     {
-      // A null allocation leaves m_oProcessor null; if cloning throws, the buffer is deleted in
+      // A null allocation leaves m_oProcessor null; if construction throws, the buffer is deleted in
       // finally.
-      TimeVolumeProcessor* pMemory = (TimeVolumeProcessor*)Module1.AllocateMemory(40u);
+      TimeVolumeProcessor* pMemory = (TimeVolumeProcessor*)VolumeEngine.AllocateMemory(40u);
       bool bConstructed = false;
       try
       {
-        m_oProcessor = (pMemory != null) ? Module1.CloneTimeVolume(pMemory) : null;
+        m_oProcessor = (pMemory != null) ? VolumeEngine.ConstructTimeVolume(pMemory) : null;
         bConstructed = true;
       }
       finally
       {
         if (!bConstructed)
-          Module1.delete(pMemory);
+          VolumeEngine.FreeMemory(pMemory);
       }
       // Set after the native setup, so this default holds until TimeType is written.
       m_eTimeType = e_BaseFileSystemFields.LastWriteTime;
@@ -63,12 +63,12 @@ namespace zalroZa
   get 
       {
   if (m_oProcessor != null)
-  return Module1.GetTimeVolumeSize(m_oProcessor);
-        return (ulong)0;
+  return VolumeEngine.GetTimeVolumeRecords(m_oProcessor);
+        return 0;
       }
   }
     
-    protected virtual void Dispose(bool bAnulate)
+    protected virtual void Dispose(bool bDisposing)
     {
       ReleaseProcessor();
     }

@@ -15,18 +15,18 @@ using FSQFramework.BusinessIntelligence;
     protected TreeVolumeProcessor* m_oProcessor;
     public TreeVolumeProcessorWrapper()
     {
-      // If cloning throws, the finally block deletes this buffer so it does not leak.
-      TreeVolumeProcessor* pMemory = (TreeVolumeProcessor*)Module1.AllocateMemory(40u);
+      // If construction throws, the finally block deletes this buffer so it does not leak.
+      TreeVolumeProcessor* pMemory = (TreeVolumeProcessor*)VolumeEngine.AllocateMemory(40u);
       bool bConstructed = false;
       try
       {
-        m_oProcessor = (pMemory != null) ? Module1.CloneTreeVolume(pMemory) : null;
+        m_oProcessor = (pMemory != null) ? VolumeEngine.ConstructTreeVolume(pMemory) : null;
         bConstructed = true;
       }
       finally
       {
         if (!bConstructed)
-          Module1.delete(pMemory);
+          VolumeEngine.FreeMemory(pMemory);
       }
     }
 
@@ -36,7 +36,7 @@ using FSQFramework.BusinessIntelligence;
       {
         if (m_oProcessor != null)
         {
-          return Module1.GetTreeVolumeNodes(m_oProcessor);
+          return VolumeEngine.GetTreeVolumeRecords(m_oProcessor);
         }
         return 0;
       }
@@ -46,14 +46,14 @@ using FSQFramework.BusinessIntelligence;
     {
       get 
       {
-        return Module1.GetTreeVolumeSize(m_oProcessor);
+        return VolumeEngine.GetTreeVolumeDataSize(m_oProcessor);
       }
     }
     public ulong TotalAllocatedSize 
     {
       get 
       {
-        return Module1.GetTreeVolumeCount(m_oProcessor);
+        return VolumeEngine.GetTreeVolumeAllocatedSize(m_oProcessor);
       }
     }
 
@@ -61,7 +61,7 @@ using FSQFramework.BusinessIntelligence;
     {
       get 
       {
-        return Module1.GetTreeVolumeDepth(m_oProcessor);
+        return VolumeEngine.GetTreeVolumeFiles(m_oProcessor);
       }
     }
 
@@ -69,7 +69,7 @@ using FSQFramework.BusinessIntelligence;
     {
       get 
       {
-        return Module1.GetTreeVolumeLeaves(m_oProcessor);
+        return VolumeEngine.GetTreeVolumeDirectories(m_oProcessor);
       }
     }
 
@@ -101,7 +101,7 @@ using FSQFramework.BusinessIntelligence;
   /// <summary>
   /// The flag is ignored; the processor is released on every call.
   /// </summary>
-  protected virtual void Dispose(bool bAnulate)
+  protected virtual void Dispose(bool bDisposing)
     {
     ReleaseProcessor();
     }

@@ -29,15 +29,15 @@ namespace zalroZa
     /// </summary>
     public void GetBuckets(out DataBucketCollection oBuckets)
     {
-      oBuckets = (DataBucketCollection)Module1.Result(m_oProcessor->Result);
+      oBuckets = (DataBucketCollection)VolumeEngine.Result(m_oProcessor->Result);
     }
 
     private void ReleaseProcessor()
     {
       if (m_oProcessor != null)
       {
-        Module1.Keep(ref m_oProcessor->Result, null);
-        Module1.delete(m_oProcessor);
+        VolumeEngine.Keep(ref m_oProcessor->Result, null);
+        VolumeEngine.FreeMemory(m_oProcessor);
         m_oProcessor = null;
       }
     }
@@ -57,15 +57,15 @@ namespace zalroZa
 
     public void GetBuckets(out FileTypeBucketCollection oBuckets)
     {
-      oBuckets = (FileTypeBucketCollection)Module1.Result(m_oProcessor->Result);
+      oBuckets = (FileTypeBucketCollection)VolumeEngine.Result(m_oProcessor->Result);
     }
 
     private void ReleaseProcessor()
     {
       if (m_oProcessor != null)
       {
-        Module1.Keep(ref m_oProcessor->Result, null);
-        Module1.delete(m_oProcessor);
+        VolumeEngine.Keep(ref m_oProcessor->Result, null);
+        VolumeEngine.FreeMemory(m_oProcessor);
         m_oProcessor = null;
       }
     }
@@ -85,15 +85,15 @@ namespace zalroZa
 
     public void GetBuckets(out TimeBucketCollection oBuckets)
     {
-      oBuckets = (TimeBucketCollection)Module1.Result(m_oProcessor->Result);
+      oBuckets = (TimeBucketCollection)VolumeEngine.Result(m_oProcessor->Result);
     }
 
     private void ReleaseProcessor()
     {
       if (m_oProcessor != null)
       {
-        Module1.Keep(ref m_oProcessor->Result, null);
-        Module1.delete(m_oProcessor);
+        VolumeEngine.Keep(ref m_oProcessor->Result, null);
+        VolumeEngine.FreeMemory(m_oProcessor);
         m_oProcessor = null;
       }
     }
@@ -120,7 +120,7 @@ namespace zalroZa
     /// </summary>
     public void GetFolderInfo(string sFolder, ref StringCollection oChildDirectories, ref StringCollection oFiles, ref ValueType oDataSize, ref ValueType oAllocatedSize)
     {
-      TreeFolder oFolder = ((Dictionary<string, TreeFolder>)Module1.Result(m_oProcessor->Result))[sFolder];
+      TreeFolder oFolder = ((Dictionary<string, TreeFolder>)VolumeEngine.Result(m_oProcessor->Result))[sFolder];
       oChildDirectories = oFolder.ChildDirectories;
       oFiles = oFolder.Files;
       oDataSize = oFolder.DataSize;
@@ -131,8 +131,8 @@ namespace zalroZa
     {
       if (m_oProcessor != null)
       {
-        Module1.Keep(ref m_oProcessor->Result, null);
-        Module1.delete(m_oProcessor);
+        VolumeEngine.Keep(ref m_oProcessor->Result, null);
+        VolumeEngine.FreeMemory(m_oProcessor);
         m_oProcessor = null;
       }
     }

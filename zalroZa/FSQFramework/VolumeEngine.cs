@@ -48,7 +48,7 @@ namespace FSQFramework.BusinessIntelligence
           if (bKeepFileNames)
             arrBuckets[i].AddFileName(sFolder + oData.cFileName);
         }, null);
-      Module1.Keep(ref Result, Cancelled ? null : oBuckets);
+      VolumeEngine.Keep(ref Result, Cancelled ? null : oBuckets);
     }
   }
 
@@ -82,7 +82,7 @@ namespace FSQFramework.BusinessIntelligence
           oBucket.FileCount++;
           oBucket.TotalDataSize += VolumeWalker.DataSize(oData);
         }, null);
-      Module1.Keep(ref Result, Cancelled ? null : oBuckets);
+      VolumeEngine.Keep(ref Result, Cancelled ? null : oBuckets);
     }
   }
 
@@ -131,7 +131,7 @@ namespace FSQFramework.BusinessIntelligence
           arrBuckets[i].FileCount++;
           arrBuckets[i].TotalDataSize += VolumeWalker.DataSize(oData);
         }, null);
-      Module1.Keep(ref Result, Cancelled ? null : oBuckets);
+      VolumeEngine.Keep(ref Result, Cancelled ? null : oBuckets);
     }
   }
 
@@ -175,7 +175,7 @@ namespace FSQFramework.BusinessIntelligence
         DataSize += oFolder.DataSize;
         AllocatedSize += oFolder.AllocatedSize;
       }
-      Module1.Keep(ref Result, Cancelled ? null : oTree);
+      VolumeEngine.Keep(ref Result, Cancelled ? null : oTree);
     }
   }
 }
@@ -187,55 +187,55 @@ namespace FSQFramework
   /// <summary>
   /// The processors' memory and the readers the wrappers call.
   /// </summary>
-  public unsafe sealed class Module1
+  public unsafe sealed class VolumeEngine
   {
-    private Module1() {}
+    private VolumeEngine() {}
 
     public static void* AllocateMemory(uint nBytes)
     {
       return (void*)Marshal.AllocHGlobal((int)nBytes);
     }
 
-    public static void delete(void* pMemory)
+    public static void FreeMemory(void* pMemory)
     {
       Marshal.FreeHGlobal((IntPtr)pMemory);
     }
 
-    public static DataVolumeProcessor* CloneDataVolume(DataVolumeProcessor* pMemory)
+    public static DataVolumeProcessor* ConstructDataVolume(DataVolumeProcessor* pMemory)
     {
       *pMemory = new DataVolumeProcessor();
       return pMemory;
     }
 
-    public static FileTypeVolumeProcessor* CloneFileTypeVolume(FileTypeVolumeProcessor* pMemory)
+    public static FileTypeVolumeProcessor* ConstructFileTypeVolume(FileTypeVolumeProcessor* pMemory)
     {
       *pMemory = new FileTypeVolumeProcessor();
       return pMemory;
     }
 
-    public static TimeVolumeProcessor* CloneTimeVolume(TimeVolumeProcessor* pMemory)
+    public static TimeVolumeProcessor* ConstructTimeVolume(TimeVolumeProcessor* pMemory)
     {
       *pMemory = new TimeVolumeProcessor();
       return pMemory;
     }
 
-    public static TreeVolumeProcessor* CloneTreeVolume(TreeVolumeProcessor* pMemory)
+    public static TreeVolumeProcessor* ConstructTreeVolume(TreeVolumeProcessor* pMemory)
     {
       *pMemory = new TreeVolumeProcessor();
       return pMemory;
     }
 
-    public static ulong GetDataVolumeSize(DataVolumeProcessor* pProcessor)
+    public static ulong GetDataVolumeRecords(DataVolumeProcessor* pProcessor)
     {
       return pProcessor->Records;
     }
 
-    public static ulong GetFileTypeVolumeSize(FileTypeVolumeProcessor* pProcessor)
+    public static ulong GetFileTypeVolumeRecords(FileTypeVolumeProcessor* pProcessor)
     {
       return pProcessor->Records;
     }
 
-    public static ulong GetTimeVolumeSize(TimeVolumeProcessor* pProcessor)
+    public static ulong GetTimeVolumeRecords(TimeVolumeProcessor* pProcessor)
     {
       return pProcessor->Records;
     }
@@ -243,22 +243,22 @@ namespace FSQFramework
     /// <summary>
     /// Files walked.
     /// </summary>
-    public static ulong GetTreeVolumeNodes(TreeVolumeProcessor* pProcessor)
+    public static ulong GetTreeVolumeRecords(TreeVolumeProcessor* pProcessor)
     {
       return pProcessor->Records;
     }
 
-    public static ulong GetTreeVolumeSize(TreeVolumeProcessor* pProcessor)
+    public static ulong GetTreeVolumeDataSize(TreeVolumeProcessor* pProcessor)
     {
       return pProcessor->DataSize;
     }
 
-    public static ulong GetTreeVolumeCount(TreeVolumeProcessor* pProcessor)
+    public static ulong GetTreeVolumeAllocatedSize(TreeVolumeProcessor* pProcessor)
     {
       return pProcessor->AllocatedSize;
     }
 
-    public static ulong GetTreeVolumeDepth(TreeVolumeProcessor* pProcessor)
+    public static ulong GetTreeVolumeFiles(TreeVolumeProcessor* pProcessor)
     {
       return pProcessor->Records;
     }
@@ -266,7 +266,7 @@ namespace FSQFramework
     /// <summary>
     /// Folders below the root.
     /// </summary>
-    public static ulong GetTreeVolumeLeaves(TreeVolumeProcessor* pProcessor)
+    public static ulong GetTreeVolumeDirectories(TreeVolumeProcessor* pProcessor)
     {
       Dictionary<string, TreeFolder> oTree = (Dictionary<string, TreeFolder>)Result(pProcessor->Result);
       return (oTree == null) ? 0 : (ulong)(oTree.Count - 1);
