@@ -8,13 +8,13 @@ namespace FSQ_Reporting.Reports
         /// <summary>
         /// Drive and query must be supplied here before Process or ProcessSlow is called.
         /// </summary>
-        void SetParameters(string sSDrive, string sSQLQuery);
+        void SetParameters(string sDrive, string sSQLQuery);
         void Process();
         void ProcessSlow();
         DataTable GetDataTableResult();
         DataTable GetChartInfo();
-        void SetChartInfo(ArrayList o);
-        void SetDataTableResult(ArrayList o);
+        void SetChartInfo(ArrayList oArray);
+        void SetDataTableResult(ArrayList oArray);
 
         void Cancel();
 

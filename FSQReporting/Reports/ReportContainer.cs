@@ -40,7 +40,7 @@ namespace FSQ_Reporting.Reports
 		private System.Windows.Forms.Button btHorizontalChart;
 		private dotnetCHARTING.WinForms.Chart ctlChart;
 
-		private IReportObject m_oControl;
+		private IReportObject m_oReport;
 		private bool m_bLoading = false;
 		private System.Windows.Forms.Button btLoad;
 		private System.Windows.Forms.Button btSave;
@@ -62,7 +62,7 @@ namespace FSQ_Reporting.Reports
         /// </summary>
         public IReportObject Report
         {
-            get { return m_oControl; }
+            get { return m_oReport; }
         }
 
 		public ReportContainer()
@@ -546,7 +546,7 @@ namespace FSQ_Reporting.Reports
 		#endregion
 
 		/// <summary>
-		/// Must be called before Run, Load or Save, since those use m_oControl without a null
+		/// Must be called before Run, Load or Save, since those use m_oReport without a null
 		/// check.
 		/// </summary>
 		public void SetReportType( Type oReportType )
@@ -555,7 +555,7 @@ namespace FSQ_Reporting.Reports
 
 			// CreateInstance with a null member name calls the type's parameterless constructor,
 			// public or not. The type must implement IReportObject or the cast throws.
-			m_oControl = (IReportObject)oReportType.InvokeMember(null,
+			m_oReport = (IReportObject)oReportType.InvokeMember(null,
 				System.Reflection.BindingFlags.DeclaredOnly |
 				System.Reflection.BindingFlags.Public | 
 				System.Reflection.BindingFlags.NonPublic | 
@@ -563,14 +563,14 @@ namespace FSQ_Reporting.Reports
 				System.Reflection.BindingFlags.CreateInstance, 
 				null,null,null );
 
-			SetReportTitle( m_oControl.ReportTitle );
+			SetReportTitle( m_oReport.ReportTitle );
 
             dtInfo.DataSource = new DataTable();
             ShowCharting( false );
             ShowDataGrid( true );
             EnableChartingButtons( false );
 
-            if( m_oControl.RequiresFullOrDemoLicense( AppConfig.LicenseKey ) )
+            if( m_oReport.RequiresFullOrDemoLicense( AppConfig.LicenseKey ) )
             {
                 btProcess.Enabled = false;
                 MessageBox.Show( "This report can not be run with this license type.\nPlease acquire a Full license key in order to run it", "Incorrect License Type", MessageBoxButtons.OK, MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1 );
@@ -643,7 +643,6 @@ namespace FSQ_Reporting.Reports
             if (sVal == "No Data" || sVal == "0 Bytes")
                 return 0;
 
-            ulong ulVal = 0;
             // Units are tested largest first, because every unit name also contains "Bytes". For
             // example, "12 KBytes" becomes "12000".
             if (sVal.IndexOf("HBytes") != -1)
@@ -674,9 +673,7 @@ namespace FSQ_Reporting.Reports
 
             // Any text left after stripping spaces, dots and commas makes Convert.ToUInt64 throw
             // FormatException.
-            ulVal = Convert.ToUInt64(sVal, 10);
-
-            return (ulVal);
+            return Convert.ToUInt64(sVal, 10);
         }
 
 		private void StartProcessing()
@@ -727,7 +724,7 @@ namespace FSQ_Reporting.Reports
 			
 			txtEvents.Text = ms_WaitingForUserInput;
 			
-			lblTimeElapsed.Text = String.Format( "Time: 0.000 secs" );
+			lblTimeElapsed.Text = "Time: 0.000 secs";
 			lblRecords.Text = String.Format( "Records: {0}", 0 );
 			
 			m_bProcessing = false;
@@ -747,7 +744,7 @@ namespace FSQ_Reporting.Reports
 				{
 					// Chart buttons appear only if the report allows charting; the grid is shown
 					// either way.
-					EnablePresentationTypeButtons( m_oControl.EnableCharting );
+					EnablePresentationTypeButtons( m_oReport.EnableCharting );
 					// 100 equals the Maximum set by ResetProcessing.
 					ctlProgress.Value = 100;
 
@@ -782,8 +779,7 @@ namespace FSQ_Reporting.Reports
 
 		public void UpdateCounters(UInt64 lRecordsProcessed)
 		{
-			DateTime dNow = DateTime.Now;
-			TimeSpan ts = dNow - m_dStart;
+			TimeSpan ts = DateTime.Now - m_dStart;
 
 			// Days are not counted. For example, 1 minute 5.042 seconds shows as "Time: 65.042
 			// secs.".
@@ -811,16 +807,16 @@ namespace FSQ_Reporting.Reports
 		public static void TaskProcess(object o)
 		{
 			m_bStarted = true;
-			IReportObject oTooL = (IReportObject) o;
-			oTooL.Process();
+			IReportObject oTool = (IReportObject) o;
+			oTool.Process();
 			m_bStarted = false;
 		}
 
         public static void TaskProcessSlow(object o)
         {
             m_bStarted = true;
-            IReportObject oTooL = (IReportObject)o;
-            oTooL.ProcessSlow();
+            IReportObject oTool = (IReportObject)o;
+            oTool.ProcessSlow();
             m_bStarted = false;
         }
 
@@ -842,7 +838,7 @@ namespace FSQ_Reporting.Reports
 							MessageBoxButtons.OKCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.DefaultDesktopOnly );
 						if( iRes == DialogResult.Cancel )
 						{
-							m_oControl.Cancel();
+							m_oReport.Cancel();
 							m_bProcessing = false;
 							return;
 						}
@@ -860,7 +856,7 @@ namespace FSQ_Reporting.Reports
 
 				// Only the first character of the volume text, the drive letter, is passed to the
 				// report.
-				m_oControl.SetParameters( ctlDriveLetters.Text.Substring(0,1), "" ); 
+				m_oReport.SetParameters( ctlDriveLetters.Text.Substring(0,1), "" ); 
 				WaitCallback runTool = null;
 				// Index 0 is the first reader added in PopulateControls and runs Process; any
 				// other index runs ProcessSlow. Reordering the combo items changes which path
@@ -877,19 +873,19 @@ namespace FSQ_Reporting.Reports
 				// Set before the run starts rather than awaited: a short run could start and end
 				// between two polls, and the wait for its start never ended.
 				m_bStarted = true;
-				ThreadPool.QueueUserWorkItem( runTool, m_oControl );
+				ThreadPool.QueueUserWorkItem( runTool, m_oReport );
 
 				// now wait until no more to process
 
 				while( m_bStarted )
 				{
-					UpdateCounters( m_oControl.ProcessedRecords );
+					UpdateCounters( m_oReport.ProcessedRecords );
 		
 					Thread.Sleep(250);
 					Application.DoEvents();
 				}
 				txtEvents.Text = "Sorting retrieved data from volume " + ctlDriveLetters.Text;
-				DataTable dTable = m_oControl.GetDataTableResult();
+				DataTable dTable = m_oReport.GetDataTableResult();
 
 				// A null table leaves bSuccess false, so EndProcessing shows the failure state.
 				dtInfo.DataSource = dTable;
@@ -904,8 +900,8 @@ namespace FSQ_Reporting.Reports
 
 				}
 				// AddSeriesInfo reads m_dtChart when a chart button is clicked.
-				m_dtChart = m_oControl.GetChartInfo();
-				UpdateCounters( m_oControl.ProcessedRecords );
+				m_dtChart = m_oReport.GetChartInfo();
+				UpdateCounters( m_oReport.ProcessedRecords );
 
 				GC.Collect(GC.MaxGeneration);
 				GC.WaitForPendingFinalizers();
@@ -942,23 +938,22 @@ namespace FSQ_Reporting.Reports
 
                 // Measures the header and every cell with a 500-pixel layout limit, then adds 20
                 // pixels. An empty or null table keeps the current width.
-                float f;
+                float fMaxWidth;
                 using (Graphics g = Graphics.FromHwnd(dataGrid.Handle))
                 using (StringFormat stringFormat = new StringFormat(StringFormat.GenericTypographic))
                 {
                     // calculate max width using the column header caption
-                    f = g.MeasureString(oData.Columns[col].Caption, dataGrid.Font, 500, stringFormat).Width;
+                    fMaxWidth = g.MeasureString(oData.Columns[col].Caption, dataGrid.Font, 500, stringFormat).Width;
                     SizeF size;
                     for (int i = 0; i < oData.Rows.Count; i++)
                     {
-                        string s = dataGrid[i, col].ToString();
-                        size = g.MeasureString(s, dataGrid.Font, 500, stringFormat);
-                        if (size.Width > f)
-                            f = size.Width;
+                        size = g.MeasureString(dataGrid[i, col].ToString(), dataGrid.Font, 500, stringFormat);
+                        if (size.Width > fMaxWidth)
+                            fMaxWidth = size.Width;
                     }
                 }
 
-                dataGrid.TableStyles[0].GridColumnStyles[col].Width = (int)f + 20;
+                dataGrid.TableStyles[0].GridColumnStyles[col].Width = (int)fMaxWidth + 20;
             }
         }
 
@@ -1097,7 +1092,7 @@ namespace FSQ_Reporting.Reports
 				{
 					// Matches the type name that btSave_Click stores in report_type, so only
 					// reports of the current report class are listed.
-					reports.Criteria = String.Format( "{0}= '{1}'", "report_type", m_oControl.GetType().ToString() );
+					reports.Criteria = String.Format( "{0}= '{1}'", "report_type", m_oReport.GetType().ToString() );
 					reports.Query();
 					while( !reports.IsEoF() )
 					{
@@ -1152,12 +1147,12 @@ namespace FSQ_Reporting.Reports
 							buckets.MoveNext();
 						}
 					}
-					m_oControl.SetDataTableResult( all );
-					m_oControl.SetChartInfo( all );
+					m_oReport.SetDataTableResult( all );
+					m_oReport.SetChartInfo( all );
 
-					DataTable dTable = m_oControl.GetDataTableResult();
+					DataTable dTable = m_oReport.GetDataTableResult();
 
-					dtInfo.DataSource = m_oControl.GetDataTableResult();
+					dtInfo.DataSource = m_oReport.GetDataTableResult();
 					if( dTable != null )
 					{
 						for( int i=0; i < dTable.Columns.Count; i++ )
@@ -1167,8 +1162,8 @@ namespace FSQ_Reporting.Reports
 						txtEvents.Text = "Creating chart information...";
 
 					}
-					m_dtChart = m_oControl.GetChartInfo();
-					UpdateCounters( m_oControl.ProcessedRecords );
+					m_dtChart = m_oReport.GetChartInfo();
+					UpdateCounters( m_oReport.ProcessedRecords );
 
 					GC.Collect(GC.MaxGeneration);
 					GC.WaitForPendingFinalizers();
@@ -1184,7 +1179,7 @@ namespace FSQ_Reporting.Reports
 					// These overwrite the counter text that UpdateCounters wrote just above.
 					lblTimeElapsed.Text = "Volume: " + report.report_sourcevolume;
 
-					EnableChartingButtons( m_oControl.EnableCharting );
+					EnableChartingButtons( m_oReport.EnableCharting );
 					this.btExport.Enabled = true;
 				}
 				MessageBox.Show( "The report was successfully loaded", "Load Success!", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1 );
@@ -1200,11 +1195,11 @@ namespace FSQ_Reporting.Reports
 		{
 			try
 			{
-				int iRetVal = 0;
+				int iReportId = 0;
 				
 
 				// Save a report in the database, save its result as well
-				string sReportType = m_oControl.GetType().ToString();
+				string sReportType = m_oReport.GetType().ToString();
 				// Stored as UTC; btLoad_Click converts it back with ToLocalTime for display.
 				DateTime dTime = DateTime.UtcNow;
 
@@ -1238,7 +1233,7 @@ namespace FSQ_Reporting.Reports
 						return;					
 					}
 					else
-						iRetVal = report.report_id;
+						iReportId = report.report_id;
 				}
 				if( dtInfo.DataSource != null )
 				{
@@ -1263,7 +1258,7 @@ namespace FSQ_Reporting.Reports
 						// Values are saved as the strings Convert.ToString gives for each cell,
 						// with size passed before object count although the table holds objects
 						// first.
-						sp_Insert_SavedReportBuckets.Execute( iRetVal, sName, 0, sSize, sObjs, sAggSize, sAggObjs );
+						sp_Insert_SavedReportBuckets.Execute( iReportId, sName, 0, sSize, sObjs, sAggSize, sAggObjs );
 					}
 				}
 

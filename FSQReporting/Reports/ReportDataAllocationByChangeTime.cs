@@ -68,8 +68,8 @@ namespace FSQ_Reporting.Reports
 
                 m_RecordsProcessed = 0;
 
-                // Bucket key selector; 8 picks change time where the access report uses 2.
-                m_oVolume.TimeType = 8; // CHANGE TIME
+                // Bucket key selector.
+                m_oVolume.TimeType = (int)ZENRIVAN.Framework.Base.Enums.e_BaseFileSystemFields.ChangeTime; // CHANGE TIME
 
                 if (!m_bSlow)
                     m_oVolume.Process(m_sDrive, sSQLQuery);

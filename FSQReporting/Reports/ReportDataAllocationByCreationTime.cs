@@ -65,8 +65,8 @@ namespace FSQ_Reporting.Reports
 					sSQL += " WHERE " + m_sWHERESQLQuery;
 
 				m_RecordsProcessed = 0;
-				// Sets the processor's time type; 1 is the value used for this report.
-				m_oVolume.TimeType = 1;
+				// Sets the processor's time type.
+				m_oVolume.TimeType = (int)ZENRIVAN.Framework.Base.Enums.e_BaseFileSystemFields.CreationTime;
 
                 if (!m_bSlow)
                     m_oVolume.Process(this.m_sDrive, sSQL);

@@ -137,8 +137,8 @@ namespace FSQ_Reporting.Reports
             try
             {
                 ulong ulFolderDataSize=0, ulFolderAllocatedSpace=0;
-                ValueType dataSize = (ValueType)0;
-                ValueType allocatedSpace=(ValueType)0;
+                ValueType dataSize = 0;
+                ValueType allocatedSpace=0;
 
                 oVolume.GetFolderInfo(sFolder, ref childDirectories, ref files, ref dataSize, ref allocatedSpace);
 

@@ -75,9 +75,8 @@ namespace FSQ_Reporting.Reports
 
                 m_RecordsProcessed = 0;
 
-                // Tells the wrapper which timestamp to bucket by; change-time reports pass 8
-                // instead.
-                m_oVolume.TimeType = 2; // Last Access Time
+                // Tells the wrapper which timestamp to bucket by.
+                m_oVolume.TimeType = (int)ZENRIVAN.Framework.Base.Enums.e_BaseFileSystemFields.LastAccessTime; // Last Access Time
 
                 if (!m_bSlow)
                     m_oVolume.Process(m_sDrive, sSQLQuery);

@@ -56,7 +56,7 @@ namespace FSQ_Reporting.Reports
         {
             try
             {
-                string sQopts;
+                string sSQLQuery;
                 zalroZa.TimeBucketCollection oTimeBuckets;
 
                 // The processing flag and the volume are set together under the lock, so Cancel
@@ -67,13 +67,13 @@ namespace FSQ_Reporting.Reports
                     m_oVolume = new zalroZa.TimeVolumeProcessorWrapper();
                 }
 
-                sQopts = "SELECT DATA_SIZE, LAST_WRITE_TIME FROM MTF";
+                sSQLQuery = "SELECT DATA_SIZE, LAST_WRITE_TIME FROM MTF";
 
                 if ((m_sWHERESQLQuery != null) && (m_sWHERESQLQuery.Length > 0))
                 {
                     // The filter text is added to the SQL string as it stands, with nothing
                     // escaped.
-                    sQopts = sQopts + " WHERE " + m_sWHERESQLQuery;
+                    sSQLQuery = sSQLQuery + " WHERE " + m_sWHERESQLQuery;
                 }
 
                 m_RecordsProcessed = 0;
@@ -81,11 +81,11 @@ namespace FSQ_Reporting.Reports
 
                 if (!m_bSlow)
                 {
-                    m_oVolume.Process(m_sDrive, sQopts);
+                    m_oVolume.Process(m_sDrive, sSQLQuery);
                 }
                 else
                 {
-                    m_oVolume.ProcessSlow(m_sDrive, sQopts);
+                    m_oVolume.ProcessSlow(m_sDrive, sSQLQuery);
                 }
                 m_RecordsProcessed = m_oVolume.RecordsProcessed;
 

@@ -131,21 +131,21 @@ namespace FSQ_Reporting.Reports
                             IntPtr structPointer = lpBuff;
                             for (int i = 0; i < entriesRead; i++)
                             {
-                                ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2 struct2;
-                                struct2 = (ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2) Marshal.PtrToStructure(structPointer, typeof(ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2));
+                                ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2 shareInfo;
+                                shareInfo = (ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2) Marshal.PtrToStructure(structPointer, typeof(ZENRIVAN.Framework.Utils.Win32.SHARE_INFO_2));
                                 // Keeps shares whose path starts with the same drive letter as the
                                 // scanned drive, e.g. C:\Data against drive C.
-                                if ((struct2.shi2_path != "") && (struct2.shi2_path.Substring(0,1) == m_sDrive.Substring(0,1)))
+                                if ((shareInfo.shi2_path != "") && (shareInfo.shi2_path.Substring(0,1) == m_sDrive.Substring(0,1)))
                                 {
                                     // See if we can find the row with this value?
-                                    DataRow dr = dtTable.Rows.Find(struct2.shi2_path.Substring(2));
+                                    DataRow dr = dtTable.Rows.Find(shareInfo.shi2_path.Substring(2));
                                     if (dr != null)
                                     {
                                         // Column 1 is the file count summed over subfolders and
                                         // column 4 the aggregated data size, so each share row
                                         // covers its whole subtree.
-                                        m_dtTable.Rows.Add(new Object[]{struct2.shi2_netname, Convert.ToInt64(dr[1]), ReportContainer.BytesToHumanReadableString((ulong)dr[4]), struct2.shi2_path});
-                                        InsertChartRow(struct2.shi2_netname, (ulong)dr[4], Convert.ToUInt64(dr[1]));
+                                        m_dtTable.Rows.Add(new Object[]{shareInfo.shi2_netname, Convert.ToInt64(dr[1]), ReportContainer.BytesToHumanReadableString((ulong)dr[4]), shareInfo.shi2_path});
+                                        InsertChartRow(shareInfo.shi2_netname, (ulong)dr[4], Convert.ToUInt64(dr[1]));
                                     }
                                 }
                             
@@ -195,8 +195,8 @@ namespace FSQ_Reporting.Reports
             try
             {
                 ulong ulFolderDataSize=0, ulFolderAllocatedSpace=0;
-                ValueType dataSize = (ValueType)0;
-                ValueType allocatedSpace=(ValueType)0;
+                ValueType dataSize = 0;
+                ValueType allocatedSpace=0;
 
                 // Fills the child names, file names, own data size and allocated space for this
                 // folder only.

@@ -48,12 +48,12 @@ namespace FSQ_Reporting.Reports
         {
             try
             {
-                string sQopts;
+                string sSQLQuery;
                 zalroZa.DataBucketCollection oDataBuckets;
                 // Holds the upper bound of the previous bucket that was added, which becomes the
                 // lower bound of the next label.
                 ulong ulLastBucketSize;
-                string sBuckets;
+                string sBucketLabel;
 
                 lock (this)
                 {
@@ -61,11 +61,11 @@ namespace FSQ_Reporting.Reports
                     m_oVolume = new zalroZa.DataVolumeProcessorWrapper();
                 }
 
-                sQopts = "SELECT DATA_SIZE FROM MTF";
+                sSQLQuery = "SELECT DATA_SIZE FROM MTF";
 
                 if ((m_sWHERESQLQuery != null) && (m_sWHERESQLQuery.Length > 0))
                 {
-                    sQopts = sQopts + " WHERE " + m_sWHERESQLQuery;
+                    sSQLQuery = sSQLQuery + " WHERE " + m_sWHERESQLQuery;
                 }
 
                 m_RecordsProcessed = 0;
@@ -73,11 +73,11 @@ namespace FSQ_Reporting.Reports
                 if (!m_bSlow)
                 {
                     // The third argument is always false in this report.
-                    m_oVolume.Process(m_sDrive, sQopts, false);
+                    m_oVolume.Process(m_sDrive, sSQLQuery, false);
                 }
                 else
                 {
-                    m_oVolume.ProcessSlow(m_sDrive, sQopts, false);
+                    m_oVolume.ProcessSlow(m_sDrive, sSQLQuery, false);
                 }
                 m_RecordsProcessed = m_oVolume.RecordsProcessed;
 
@@ -98,13 +98,13 @@ namespace FSQ_Reporting.Reports
                         {
                             if (this.BucketCanBeAdded(oDataBucket.TotalDataSize, oDataBucket.FileCount))
                             {
-                                sBuckets = ReportContainer.BytesToHumanReadableString(ulLastBucketSize) + " to " + ReportContainer.BytesToHumanReadableString(oDataBucket.BucketSize);
+                                sBucketLabel = ReportContainer.BytesToHumanReadableString(ulLastBucketSize) + " to " + ReportContainer.BytesToHumanReadableString(oDataBucket.BucketSize);
                                 m_dtTable.Rows.Add(new object[] { 
-                                    sBuckets,
+                                    sBucketLabel,
                                     string.Format("{0:#,##0}", oDataBucket.FileCount),
                                     ReportContainer.BytesToHumanReadableString(oDataBucket.TotalDataSize) 
                                 });
-                                this.InsertChartRow(sBuckets, oDataBucket.TotalDataSize, oDataBucket.FileCount);
+                                this.InsertChartRow(sBucketLabel, oDataBucket.TotalDataSize, oDataBucket.FileCount);
 
                                 // This is updated only for buckets that are added, so when empty
                                 // buckets are skipped the next label covers their range as well.

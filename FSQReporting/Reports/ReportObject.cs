@@ -41,22 +41,22 @@ namespace FSQ_Reporting.Reports
 
             if (oArray != null)
             {
-                foreach (object[] objArray in oArray)
+                foreach (object[] aoRow in oArray)
                 {
                     if (m_dtTable.Columns.Count == 5)
                     {
-                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1], objArray[3], objArray[4] });
+                        m_dtTable.Rows.Add(new object[] { aoRow[0], aoRow[2], aoRow[1], aoRow[3], aoRow[4] });
                     }
                     else if (m_dtTable.Columns.Count == 4)
                     {
                         //move 'actual value' from 3rd position to 2nd position in the dt grid
-                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1], objArray[3] });
+                        m_dtTable.Rows.Add(new object[] { aoRow[0], aoRow[2], aoRow[1], aoRow[3] });
                     }
                     else
                     {
                         // With three columns only the first three values are used, so any extra
                         // values in the saved row are dropped.
-                        m_dtTable.Rows.Add(new object[] { objArray[0], objArray[2], objArray[1] });
+                        m_dtTable.Rows.Add(new object[] { aoRow[0], aoRow[2], aoRow[1] });
                     }
                 }  
             }
@@ -83,17 +83,17 @@ namespace FSQ_Reporting.Reports
             {
                 string sObjectCount;
 
-                foreach (object[] objArray in oArray)
+                foreach (object[] aoRow in oArray)
                 {
                     // Saved object counts hold thousands separators, and removing them lets the
                     // string convert into the UInt64 "File Count" column; a count of zero saved
                     // by an earlier version is an empty string.
-                    sObjectCount = (string)objArray[2];
+                    sObjectCount = (string)aoRow[2];
                     sObjectCount = sObjectCount.Replace(",", "");
                     if (sObjectCount == "")
                         sObjectCount = "0";
 
-                    m_dtChartTable.Rows.Add(new object[] { objArray[0], ReportContainer.HumanReadableStringToBytes((string)objArray[1]), sObjectCount });
+                    m_dtChartTable.Rows.Add(new object[] { aoRow[0], ReportContainer.HumanReadableStringToBytes((string)aoRow[1]), sObjectCount });
                 }
             }
         }

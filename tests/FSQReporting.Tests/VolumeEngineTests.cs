@@ -5,6 +5,7 @@ using System.Linq;
 using NUnit.Framework;
 using ZENRIVAN.Framework.Utils;
 using zalroZa;
+using static ZENRIVAN.Framework.Base.Enums;
 
 namespace FSQReporting.Tests
 {
@@ -98,10 +99,10 @@ namespace FSQReporting.Tests
 			File.SetLastAccessTime(sFile, dtNow.AddDays(-400));
 
 			// Creation and change are this run's own (neither can be set here): the newest bucket.
-			foreach (var oCase in new[] { (1, "CREATION_TIME", 0), (2, "LAST_ACCESS_TIME", 5), (4, "LAST_WRITE_TIME", 3), (8, "CHANGE_TIME", 0) })
+			foreach (var oCase in new[] { (e_BaseFileSystemFields.CreationTime, "CREATION_TIME", 0), (e_BaseFileSystemFields.LastAccessTime, "LAST_ACCESS_TIME", 5), (e_BaseFileSystemFields.LastWriteTime, "LAST_WRITE_TIME", 3), (e_BaseFileSystemFields.ChangeTime, "CHANGE_TIME", 0) })
 			{
 				TimeVolumeProcessorWrapper oVolume = new TimeVolumeProcessorWrapper();
-				oVolume.TimeType = oCase.Item1;
+				oVolume.TimeType = (int)oCase.Item1;
 				oVolume.Process("V:\\", "SELECT DATA_SIZE, " + oCase.Item2 + " FROM MTF");
 				TimeBucketCollection oBuckets;
 				oVolume.GetBuckets(out oBuckets);
