@@ -48,9 +48,9 @@ namespace FSQ_Reporting
 			// to get these...
 			//
 			ctlDriveLetters.Items.Clear();
-			System.Collections.Specialized.StringCollection runit = ZENRIVAN.Framework.Utils.DriveLetters.GetVolumes();
+			System.Collections.Specialized.StringCollection oVolumes = ZENRIVAN.Framework.Utils.DriveLetters.GetVolumes();
 
-			foreach (string s in runit)
+			foreach (string s in oVolumes)
 			{
 				ctlDriveLetters.Items.Add(s);
 			}

@@ -522,8 +522,8 @@ namespace FSQ_Reporting
                 {
                     if (typeof(ReportContainer).IsAssignableFrom(this.ctlFrame.Frame_Form.GetType()))
                     {
-                        ReportContainer l_oRportContainer = (ReportContainer)this.ctlFrame.Frame_Form;
-                        if (l_oRportContainer.Report.IsProcessing)
+                        ReportContainer l_oReportContainer = (ReportContainer)this.ctlFrame.Frame_Form;
+                        if (l_oReportContainer.Report.IsProcessing)
                         {
                             //If User Confirms to cancel the report in progress, then cancel it
                             DialogResult l_oResult = MessageBox.Show("There is currently a report running, do you want to cancel it?",
@@ -540,10 +540,10 @@ namespace FSQ_Reporting
                             else
                             {
                                 //Cancel the Report
-                                l_oRportContainer.Report.Cancel();
+                                l_oReportContainer.Report.Cancel();
                                 // This blocks until the report says it has stopped, checking once
                                 // a second on the calling thread.
-                                while (l_oRportContainer.Report.IsProcessing)
+                                while (l_oReportContainer.Report.IsProcessing)
                                 {
                                     System.Threading.Thread.Sleep(1000);
                                 }
@@ -555,7 +555,7 @@ namespace FSQ_Reporting
                 // Each report request gets a new container, even for the same report type.
                 ReportContainer oReportContainer = new ReportContainer();
                 oReportContainer.SetReportType(oControlType);
-                this.ctlFrame.Frame_Form = (Form)oReportContainer;
+                this.ctlFrame.Frame_Form = oReportContainer;
             }
             else
             {
@@ -595,13 +595,13 @@ namespace FSQ_Reporting
             this.m_ctlOutLookBar.ItemClicked += new ItemClickedEventHandler(this.Event_OutlookBar_ItemClicked);
 
             //Creates the Bars 
-            Bar l_oScaningActivities = this.m_ctlOutLookBar.Bars.Add("Space Allocation Reports ");
+            Bar l_oSpaceReports = this.m_ctlOutLookBar.Bars.Add("Space Allocation Reports ");
             // The second argument is an index into imageList. Bar items use indexes 0 to 10 in
             // order.
-            l_oScaningActivities.Items.Add("By File Size", 0, typeof(ReportDataAllocationBySize));
-            l_oScaningActivities.Items.Add("By File Type", 1, typeof(ReportDataAllocationByFileType));
-            l_oScaningActivities.Items.Add("By Directory", 2, typeof(ReportDataAllocationByDirectory));
-            l_oScaningActivities.Items.Add("By Share", 3, typeof(ReportDataAllocationByShare));
+            l_oSpaceReports.Items.Add("By File Size", 0, typeof(ReportDataAllocationBySize));
+            l_oSpaceReports.Items.Add("By File Type", 1, typeof(ReportDataAllocationByFileType));
+            l_oSpaceReports.Items.Add("By Directory", 2, typeof(ReportDataAllocationByDirectory));
+            l_oSpaceReports.Items.Add("By Share", 3, typeof(ReportDataAllocationByShare));
 
             Bar l_oAgeReports = this.m_ctlOutLookBar.Bars.Add("Age Distribution Reports ");
             l_oAgeReports .Items.Add("By Creation date", 4, typeof(ReportDataAllocationByCreationTime));
@@ -654,9 +654,9 @@ namespace FSQ_Reporting
             string l_strPath = Path.GetDirectoryName(Application.ExecutablePath);
             // The help file is expected in the same folder as the executable.
             string l_strHelpFile = Path.Combine(l_strPath, "FSQReports.hlp");
-            ProcessStartInfo l_oStrartInfo = new ProcessStartInfo(l_strHelpFile);
+            ProcessStartInfo l_oStartInfo = new ProcessStartInfo(l_strHelpFile);
 
-            Process.Start(l_oStrartInfo);
+            Process.Start(l_oStartInfo);
         }
 
         private void menuItem_Settins_Click(object sender, System.EventArgs e)

@@ -96,28 +96,28 @@ namespace FSQ_Reporting.DAL.StoredProcedures
             oParam.DbType 		= DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value 		= sType;
-            ((System.Collections.ArrayList)oParams).Add( oParam );
+            oParams.Add( oParam );
             
             oParam = SqlParameterArray.GetNewParamObject( );
             oParam.ParameterName 	= "oDate";
             oParam.DbType 		= DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value 		= sDate;
-            ((System.Collections.ArrayList)oParams).Add( oParam );
+            oParams.Add( oParam );
                         
             oParam = SqlParameterArray.GetNewParamObject( );
             oParam.ParameterName 	= "sSource";
             oParam.DbType        = DbType.String;
             oParam.Direction 		= ParameterDirection.Input;
             oParam.Value         = sSource;
-            ((System.Collections.ArrayList)oParams).Add( oParam );
+            oParams.Add( oParam );
 
             oParam = SqlParameterArray.GetNewParamObject( );
             oParam.ParameterName        = "sReader";
             oParam.DbType               = DbType.String;
             oParam.Direction            = ParameterDirection.Input;
             oParam.Value                = sReader;
-            ((System.Collections.ArrayList)oParams).Add(oParam);
+            oParams.Add(oParam);
             
             // The output parameter array is not used; only the return code decides success.
             nResult = StoredProcedure.Execute( ms_strProcedureName, oParams, out oNothing );
