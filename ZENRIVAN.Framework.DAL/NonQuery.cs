@@ -70,22 +70,22 @@ namespace ZENRIVAN.Framework.DAL
 				throw; 
 			}
 			// sql exception Handling
-			catch(SqlException eOledbExp)
-			{
-				// Logging the exception
-				Logging.LogException(eOledbExp);
-				
-				// Raising exception              
-				throw new BaseApplicationException(null, eOledbExp);
-			}
-			// Ole - DB exception Handling
-			catch(OleDbException eSqlExp)
+			catch(SqlException eSqlExp)
 			{
 				// Logging the exception
 				Logging.LogException(eSqlExp);
+				
+				// Raising exception              
+				throw new BaseApplicationException(null, eSqlExp);
+			}
+			// Ole - DB exception Handling
+			catch(OleDbException eOledbExp)
+			{
+				// Logging the exception
+				Logging.LogException(eOledbExp);
 
 				// Raising exception              
-				throw new BaseApplicationException(null,eSqlExp);
+				throw new BaseApplicationException(null,eOledbExp);
 			}
 			//all other exception Handling
 			catch (Exception eExp)

@@ -14,7 +14,7 @@ namespace ZENRIVAN.Framework.DAL
 		/// <summary>
 		/// Wildcard default value
 		/// </summary>
-		public const Int32 WILDCARD_ID = (Int32)(-1);
+		public const Int32 WILDCARD_ID = -1;
 		
 		/// <summary>
 		/// Private Constructor
@@ -179,11 +179,11 @@ namespace ZENRIVAN.Framework.DAL
 		/// <returns></returns>
 		public static decimal NullSafeDecimal(Object arg, decimal returnIfEmpty) 
 		{
-			decimal sReturnVar = returnIfEmpty;
+			decimal decReturnVar = returnIfEmpty;
 
 			if ( arg == DBNull.Value || arg == null || arg.ToString() == string.Empty ) 
 			{
-				sReturnVar = returnIfEmpty;
+				decReturnVar = returnIfEmpty;
 			} 
 			else 
 			{
@@ -194,20 +194,20 @@ namespace ZENRIVAN.Framework.DAL
 					// current culture.
 					if (arg is decimal) 	
 					{
-						sReturnVar = (decimal) arg;
+						decReturnVar = (decimal) arg;
 					}
 					else 
 					{
-						sReturnVar = Convert.ToDecimal(Convert.ToString(arg));
+						decReturnVar = Convert.ToDecimal(Convert.ToString(arg));
 					}
 				} 
 				catch 
 				{
-					sReturnVar = returnIfEmpty;
+					decReturnVar = returnIfEmpty;
 				} 
 				
 			}
-			return sReturnVar;
+			return decReturnVar;
 		} //end of method
 
 		/// <summary>
@@ -228,11 +228,11 @@ namespace ZENRIVAN.Framework.DAL
 		/// <returns></returns>
 		public static double NullSafeDouble(Object arg, double returnIfEmpty) 
 		{
-			double sReturnVar = returnIfEmpty;
+			double dReturnVar = returnIfEmpty;
 
 			if ( arg == DBNull.Value || arg == null || arg.ToString() == string.Empty ) 
 			{
-				sReturnVar = returnIfEmpty;
+				dReturnVar = returnIfEmpty;
 			} 
 			else 
 			{
@@ -243,21 +243,21 @@ namespace ZENRIVAN.Framework.DAL
 					// under a culture that uses a comma as the decimal separator.
 					if (arg is double) 	
 					{
-						sReturnVar = (double) arg;
+						dReturnVar = (double) arg;
 					}
 					else 
 					{
-						sReturnVar = Convert.ToDouble(Convert.ToString(arg));
+						dReturnVar = Convert.ToDouble(Convert.ToString(arg));
 					}
 
 				} 
 				catch 
 				{
-					sReturnVar = returnIfEmpty;
+					dReturnVar = returnIfEmpty;
 				}
 				
 			}
-			return sReturnVar;
+			return dReturnVar;
 		} //end of method
 
 
@@ -270,10 +270,10 @@ namespace ZENRIVAN.Framework.DAL
 		{
 			// Null, empty and unparsable values all read as false; there is no caller-supplied
 			// fallback here.
-			bool sReturnVar = false;
+			bool bReturnVar = false;
 			if (arg == DBNull.Value || arg == null || arg.ToString() == string.Empty ) 
 			{
-				sReturnVar = false;
+				bReturnVar = false;
 			} 
 			else 
 			{
@@ -281,23 +281,23 @@ namespace ZENRIVAN.Framework.DAL
 				{
 					if (arg is Boolean) 	
 					{
-						sReturnVar = (Boolean) arg;
+						bReturnVar = (Boolean) arg;
 					}
 					else 
 					{
 						// Only the text "True" or "False" (any case) parses. A stored 1 or "Y"
 						// fails and returns false.
-						sReturnVar = Convert.ToBoolean(Convert.ToString(arg));
+						bReturnVar = Convert.ToBoolean(Convert.ToString(arg));
 					}
 					
 				} 
 				catch 
 				{
-					sReturnVar = false;
+					bReturnVar = false;
 				}
 				
 			}
-			return sReturnVar;
+			return bReturnVar;
 		} 
 	}
 }

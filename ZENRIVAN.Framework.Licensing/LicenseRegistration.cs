@@ -260,8 +260,8 @@ namespace ZENRIVAN.Framework.Licensing
 			string sEmail = (string) e.Link.LinkData;
 			try
 			{
-				string sButtonsProgramPath = Environment.ExpandEnvironmentVariables(@"%SystemRoot%") + @"\explorer.exe";
-				ProcessStartInfo sEmailProgram = new ProcessStartInfo(sButtonsProgramPath, @"mailto:" + sEmail);
+				string sExplorerPath = Environment.ExpandEnvironmentVariables(@"%SystemRoot%") + @"\explorer.exe";
+				ProcessStartInfo sEmailProgram = new ProcessStartInfo(sExplorerPath, @"mailto:" + sEmail);
 				Process.Start(sEmailProgram);
 				TopMost = false;
 

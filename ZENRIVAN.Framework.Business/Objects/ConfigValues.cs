@@ -270,8 +270,7 @@ namespace ZENRIVAN.Framework.Business.Objects
       {
          // The base class has no defaults. Subclasses override this to supply a value for names
          // missing from the table.
-         object objReturn = null;
-         return objReturn;
+         return null;
       }
 
       /// <summary>

@@ -19,10 +19,10 @@ namespace ZENRIVAN.Framework.Controls.OutlookBar
 		/// </summary>
 		protected override object CreateInstance(Type itemType)
 		{
-			object kWindow = null;
+			object oItem = null;
 			if( itemType == typeof(Item))
-				kWindow = ((Bar)this.Context.Instance).Items.Add("bar Item", -1);			
-			return kWindow;
+				oItem = ((Bar)this.Context.Instance).Items.Add("bar Item", -1);			
+			return oItem;
 		}
 	}
 }

@@ -154,8 +154,8 @@ namespace ZENRIVAN.Framework.Controls.OutlookBar
 					{
 						m_ImageList.Draw(g, r.Left + (r.Width - m_ImageList.ImageSize.Width) / 2, r.Top + 4, item.ImageIndex);
 					}
-					Rectangle text = new Rectangle(r.Left, r.Bottom - Font.Height - 6, r.Width, Font.Height + 2);
-					g.DrawString(item.Caption, Font, Brushes.White, text, format);
+					Rectangle captionRect = new Rectangle(r.Left, r.Bottom - Font.Height - 6, r.Width, Font.Height + 2);
+					g.DrawString(item.Caption, Font, Brushes.White, captionRect, format);
 				}
 				if (m_bUpScrollBtnVisible)
 					ControlPaint.DrawScrollButton(g, m_UpScrollBtnRect, ScrollButton.Up, ButtonState.Normal);
